@@ -1,0 +1,64 @@
+using System;
+using BusMapProject.BUS.DataTransferObject;
+using BusMapProject.BUS.DataAccess;
+using System.Net;
+using System.Net.Mail;
+using System.Threading;
+
+namespace BusMapProject.BUS.BusinessLogic
+{
+    public class UserInfoBL
+    {
+      private static string fromAddress = "contact.sender@mail.example";
+		private static string subject = "Liên hệ";
+		private const string fromPassword = "<SMTP_PASSWORD>"; 
+
+      public static void Send_Mail(string strSendFrom,string strSendTo,string strName , string strComment)
+        {
+            Thread t = new Thread(new ParameterizedThreadStart(MailThread));
+            EmailInfo emailInfoPara = new EmailInfo();
+            emailInfoPara.Comment = strComment;
+            emailInfoPara.fromAddress = fromAddress;
+            emailInfoPara.fromPassword = fromPassword;
+            emailInfoPara.Subject = subject;
+            emailInfoPara.sendTo = strSendTo;
+            emailInfoPara.sendFrom = strSendFrom;
+            emailInfoPara.Name = strName;
+            t.Start(emailInfoPara);
+            }
+        private static void MailThread(Object obj)
+        {
+            EmailInfo another = (EmailInfo)obj;
+            string strMessage;
+            strMessage = "From: "+ another.Name + "\n";
+            strMessage += "Email: "+ another.sendFrom + "\n";
+            strMessage += "Question: "+"\n" + another.Comment+"\n";
+            string toAddress = another.sendTo;
+            SmtpClient client = new SmtpClient();
+            client.Host = "smtp.gmail.com";
+            client.Port = 587;
+            client.EnableSsl = true;
+            client.DeliveryMethod = SmtpDeliveryMethod.Network;
+            client.Credentials = new NetworkCredential(another.fromAddress, another.fromPassword);
+            client.Timeout = 20000;
+            try
+            {
+                client.Send(fromAddress, toAddress, subject, strMessage);
+            }
+            catch (Exception ex) { }
+        }
+
+        public static void saveUserInfoBL(string strFacebookID)
+        {
+            string strMessageLog = "";
+            if (UserDA.checkUserInfoDA(ref strMessageLog, strFacebookID) == true)
+            {
+                UserDA.updateUserInfoDA(strFacebookID, DateTime.Now);
+            }
+            else if (strMessageLog == "")
+                {
+                    UserDA.createUserInfoDA(strFacebookID, DateTime.Now);
+                }
+        }
+    }
+}
