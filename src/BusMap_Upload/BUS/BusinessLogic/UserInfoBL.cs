@@ -35,9 +35,6 @@ namespace BusMapProject.BUS.BusinessLogic
             strMessage += "Question: "+"\n" + another.Comment+"\n";
             string toAddress = another.sendTo;
             SmtpClient client = new SmtpClient();
-            client.Host = "smtp.gmail.com";
-            client.Port = 587;
-            client.EnableSsl = true;
             client.DeliveryMethod = SmtpDeliveryMethod.Network;
             client.Credentials = new NetworkCredential(another.fromAddress, another.fromPassword);
             client.Timeout = 20000;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Data;
 using BusMapProject.BUS.DataTransferObject;
-using BusMapProject.GUI.BUS;
 using BusMapProject.BUS.GUI.MobileWebPackage;
 using BusMapProject.BUS.GUI;
 using BusMapProject.BUS.BusinessLogic;

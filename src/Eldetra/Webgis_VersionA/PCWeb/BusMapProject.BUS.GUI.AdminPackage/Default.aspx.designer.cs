@@ -28,7 +28,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage {
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BusMapProject.BUS.GUI.AdminPackage.WC_UpdateMapUI updatebusmap;
+        protected global::BusMapProject.BUS.GUI.WC_UpdateMapUI updatebusmap;
         
         /// <summary>
         /// WC_UpdateMapUI1 control.
@@ -37,7 +37,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage {
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BusMapProject.BUS.GUI.AdminPackage.WC_UserLogUI WC_UpdateMapUI1;
+        protected global::BusMapProject.BUS.GUI.WC_UserLogUI WC_UpdateMapUI1;
         
         /// <summary>
         /// routecreate control.
@@ -118,7 +118,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage {
         /// Auto-generated field.
         /// To modify move field declaration from designer file to code-behind file.
         /// </remarks>
-        protected global::BusMapProject.BUS.GUI.AdminPackage.WC_CreateBusStopConnectionUI connectioncreate;
+        protected global::BusMapProject.BUS.GUI.WC_CreateBusStopConnectionUI connectioncreate;
         
         /// <summary>
         /// connectionedit control.
