@@ -127,7 +127,6 @@ namespace BusMapProject.BUS.DataTransferObject
                     }
                     path = getroute(a, line);
                     if (path == 0) { return "0"; }
-                    routeid.Add(path);
                 }
             }
          

@@ -31,6 +31,7 @@ namespace BusMapProject.BUS.GUI
                 UpdateMapBL.arrVirtualRoute_BSEnd_CoorY.Clear();
                 UpdateMapBL.iCount = 0;
                 DataTable tbl = FindBusPathBL.loadBusStopListBL();
+                foreach (DataRow row in tbl.Rows) UpdateMapBL.UpdateVirtualRouteBL(ref output, row);
             }
         }
 

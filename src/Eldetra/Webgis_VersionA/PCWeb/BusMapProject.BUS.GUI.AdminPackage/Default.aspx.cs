@@ -88,6 +88,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         [Ajax.AjaxMethod]
         public static void GetDistanceAndTimeTravel(string strDistance, string strTimeTravel)
         {
+            UpdateMapBL.CreateWalkingRouteBL(strDistance, strTimeTravel);
             ResultDA resultDA = new ResultDA();
             resultDA.DELETE_OLD_RESULT();
             UpdateMapBL.NavigateAll();
