@@ -15,7 +15,11 @@ mkdir -p "$RUN"
 
 stop() {
   for p in nginx fastcgi smtp sql; do
-    if [ -f "$RUN/$p.pid" ]; then kill "$(cat "$RUN/$p.pid")" 2>/dev/null || true; rm -f "$RUN/$p.pid"; fi
+    if [ -f "$RUN/$p.pid" ]; then
+      pid=$(cat "$RUN/$p.pid"); kill "$pid" 2>/dev/null || true
+      for i in $(seq 1 40); do kill -0 "$pid" 2>/dev/null || break; sleep 0.25; done
+      rm -f "$RUN/$p.pid"
+    fi
   done
 }
 wait_port() { for i in $(seq 1 ${2:-120}); do (echo > /dev/tcp/127.0.0.1/$1) 2>/dev/null && return 0; sleep 0.5; done; echo "port $1 did not open" >&2; return 1; }

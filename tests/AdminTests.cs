@@ -2,7 +2,7 @@ using Xunit;
 
 namespace BusMap.Tests
 {
-    [Collection("site")]
+    [Collection("admin")]
     public class AdminTests
     {
         readonly Site site;
@@ -50,4 +50,7 @@ namespace BusMap.Tests
             Assert.Matches("<td[^>]*>10001</td><td[^>]*>[^<]+</td><td[^>]*>2</td>", page);
         }
     }
+
+    [CollectionDefinition("admin")]
+    public class AdminCollection : ICollectionFixture<Site> { }
 }

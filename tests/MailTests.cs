@@ -4,7 +4,7 @@ using Xunit;
 
 namespace BusMap.Tests
 {
-    [Collection("site")]
+    [Collection("mail")]
     public class MailTests
     {
         readonly Site site;
@@ -34,4 +34,7 @@ namespace BusMap.Tests
             Assert.Contains("Email: an@example.com", mail);
         }
     }
+
+    [CollectionDefinition("mail")]
+    public class MailCollection : ICollectionFixture<Site> { }
 }

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace BusMap.Tests
 {
-    [Collection("site")]
+    [Collection("mobile")]
     public class MobileTests
     {
         readonly Site site;
@@ -21,4 +21,7 @@ namespace BusMap.Tests
             Assert.Equal("<b>BS03</b><br>Bến xe Chợ Lớn", site.CallList(M, "loadAllBusStopName")[2]);
         }
     }
+
+    [CollectionDefinition("mobile")]
+    public class MobileCollection : ICollectionFixture<Site> { }
 }

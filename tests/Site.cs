@@ -11,6 +11,7 @@ using Xunit;
 namespace BusMap.Tests
 {
     // The site as a browser sees it: start.sh on a fresh copy of the shipped database, pages and Ajax calls over HTTP.
+    // Each collection of tests gets a site of its own (the collections run one after another).
     public class Site : IDisposable
     {
         public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", ".."));
@@ -129,7 +130,4 @@ namespace BusMap.Tests
             }).ToArray();
         }
     }
-
-    [CollectionDefinition("site")]
-    public class SiteCollection : ICollectionFixture<Site> { }
 }
