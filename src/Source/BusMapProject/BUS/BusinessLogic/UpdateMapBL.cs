@@ -101,6 +101,7 @@ namespace BusMapProject.BUS.BusinessLogic
                 result.addLine(a);
             }
             result.nodes = resultline.Count +1;
+            result.getLength();
 
             res.Add(result);
         }
