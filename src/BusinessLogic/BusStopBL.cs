@@ -165,9 +165,9 @@ namespace BusMapProject.BUS.BusinessLogic
                else  if (bs.BusStopCoorX == temp.BusStopCoorX && bs.BusStopCoorY == temp.BusStopCoorY) return "Trạm " + bs.BusStopID + " trùng tọa độ";
                 
             }
-            if (!ad_Processings.CheckInputValue(bs.BusStopID, 10)) return "Mã trạm dài quá 10 kí tự";
+            if (ad_Processings.CheckInputValue(bs.BusStopID, 10)) return "Mã trạm dài quá 10 kí tự";
             else
-            if (!ad_Processings.CheckInputValue(bs.BusStopName, 50)) return "Tên trạm dài quá 50 kí tự";
+            if (ad_Processings.CheckInputValue(bs.BusStopName, 50)) return "Tên trạm dài quá 50 kí tự";
             else
             {
                 BusStopDA _var = new BusStopDA();
@@ -201,7 +201,7 @@ namespace BusMapProject.BUS.BusinessLogic
             {
                if ((bs.BusStopCoorX == temp.BusStopCoorX && bs.BusStopCoorY == temp.BusStopCoorY) && !(bs.BusStopID.Equals(temp.BusStopID))) return "Trạm "+bs.BusStopID+"trùng tọa độ với trạm "+temp.BusStopID;
             }
-            if (!ad_Processings.CheckInputValue(bs.BusStopName, 50)) return "Tên trạm dài quá 50 kí tự";
+            if (ad_Processings.CheckInputValue(bs.BusStopName, 50)) return "Tên trạm dài quá 50 kí tự";
             else
             {
                 BusStopDA _var = new BusStopDA();

@@ -50,6 +50,17 @@
     <div id="bslist"></div>
     <script type="text/javascript">document.getElementById('bslist').innerHTML = DefaultA.loadbslist().value;</script>
     <% } %>
+    <script type="text/javascript">
+        // links of the stop tables: a status link opens or locks the stop; a detail link loads the stop its view shows
+        function fnChangeBusStopStatus(id, linkid) {
+            var a = document.getElementById(linkid), open = a.innerHTML.indexOf('Mở') >= 0;
+            var res = WC_BusStopViewListUI.UpdateBusStopStatus(id, open ? 2 : 1);
+            if (res.error) { alert('Lỗi: ' + res.error); return; }
+            a.innerHTML = open ? "<span style='color:red; font-weight:bold'>Khóa </span><img src=/Images/1356525985_lock.png />"
+                : "<span style='color:green; font-weight:bold'>Mở </span><img src=/Images/1349458781_tick.png />";
+        }
+        function clickedit(id) { WC_BusStopViewListUI.load(id); }
+    </script>
     <% if (View == "updatebusmap") { %><uc:UpdateMap ID="updatebusmap" runat="server" /><% } %>
     <% if (View == "userlog") { %><uc:UserLog ID="WC_UpdateMapUI1" runat="server" /><% } %>
     <% if (View == "routecreate") { %><uc:RouteCreate ID="routecreate" runat="server" /><% } %>

@@ -405,7 +405,7 @@ namespace BusMapProject.BUS.DataAccess
                     else
                     {
                         if (i == listLine.Count - 1)
-                            arrBSID.Add(bsline.targetNode.ToString());
+                            { arrBSID.Add(bsline.sourceNode.ToString()); arrBSID.Add(bsline.targetNode.ToString()); }
                         else
                         {
                             arrBSID.Add(bsline.sourceNode.ToString());
@@ -427,7 +427,7 @@ namespace BusMapProject.BUS.DataAccess
                     else
                     {
                         if (i == listLine_t2.Count - 1)
-                            arrBSID.Add(bsline.targetNode.ToString());
+                            { arrBSID.Add(bsline.sourceNode.ToString()); arrBSID.Add(bsline.targetNode.ToString()); }
                         else
                         {
                             arrBSID.Add(bsline.sourceNode.ToString());
