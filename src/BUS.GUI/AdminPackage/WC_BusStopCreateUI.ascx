@@ -5,6 +5,10 @@
 <p>Tọa độ (x,y)<br /><input type="text" id="txtNewCoord" /></p>
 <p><input type="button" id="btnNewStop" value="Thêm" onclick="addStop()" /></p>
 <p id="createresult"></p>
+<h4>Nhập trạm từ file Excel</h4>
+<p>File .xls, hai cột: mã trạm, tên trạm<br />
+    <asp:FileUpload ID="FileUpload1" runat="server" />
+    <asp:Button ID="Button1" runat="server" Text="Tải lên" OnClick="ExcelImportX" /></p>
 <h4>Các trạm hiện có</h4>
 <table id="allstops" border="1"></table>
 <script type="text/javascript">

@@ -91,7 +91,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         {
             bImportSuccessful = false;
             tempss = e.Message;
-            StreamWriter w = new StreamWriter("D:\\aaa.txt",true);
+            StreamWriter w = new StreamWriter(Server.MapPath("~/temp/aaa.txt"),true);
             try
             {
                 w.WriteLine("1");
@@ -130,7 +130,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
                 {
                     lb1.Text = "Lỗi: Nội dung file excel không đúng với mẫu import";
                     bImportSuccessful = false;
-                    StreamWriter w = new StreamWriter("D:\\aaa.txt",true);
+                    StreamWriter w = new StreamWriter(Server.MapPath("~/temp/aaa.txt"),true);
                     try
                     {
                         w.WriteLine("3");
@@ -149,7 +149,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
             {
                 lb1.Text = tempss +'\n'+"Bạn nên sử dụng file xls để import !";
                 bImportSuccessful = false;
-                StreamWriter w = new StreamWriter("D:\\aaa.txt",true);
+                StreamWriter w = new StreamWriter(Server.MapPath("~/temp/aaa.txt"),true);
                     try
                     {
                         w.WriteLine("2");

@@ -13,6 +13,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
     {
         public static String strPath = "";
         public static System.Web.HttpCookie ck = new System.Web.HttpCookie("path");
+        protected FileUpload FileUpload1;
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -78,6 +79,12 @@ namespace BusMapProject.BUS.GUI.AdminPackage
 
         public void ExcelImportX(object sender, EventArgs e)
         {
+            if (FileUpload1.HasFile)
+            {
+                string path = Server.MapPath("~/temp/" + System.IO.Path.GetFileName(FileUpload1.PostedFile.FileName));
+                FileUpload1.PostedFile.SaveAs(path);
+                ck.Value = path;
+            }
             Response.Redirect("~/BUS.GUI/AdminPackage/DefaultA.aspx?viewtype=stopimport", true);
         }
     }

@@ -74,7 +74,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
               
                 bImportSuccessful = false;
                 strError = e.Message;
-                using (StreamWriter sw = new StreamWriter(@"D:\aaa.txt", true))
+                using (StreamWriter sw = new StreamWriter(Server.MapPath("~/temp/aaa.txt"), true))
                 {
                     sw.WriteLine("1");
                 }
@@ -112,7 +112,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
                     {
                         lb1.Text = "Lỗi: Nội dung file excel không đúng với mẫu import";
                         bImportSuccessful = false;
-                        using (StreamWriter sw = new StreamWriter(@"D:\aaa.txt", true))
+                        using (StreamWriter sw = new StreamWriter(Server.MapPath("~/temp/aaa.txt"), true))
                         {
                             sw.WriteLine("3");
                         }
@@ -122,7 +122,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
                 {
                     lb1.Text = strError +"\n" + "Bạn nên sử dụng file xls để import !";
                     bImportSuccessful = false;
-                    using (StreamWriter sw = new StreamWriter(@"D:\aaa.txt", true))
+                    using (StreamWriter sw = new StreamWriter(Server.MapPath("~/temp/aaa.txt"), true))
                     {
                         sw.WriteLine("2");
                     }
