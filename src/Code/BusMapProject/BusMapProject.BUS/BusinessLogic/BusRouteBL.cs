@@ -247,12 +247,14 @@ namespace BusMapProject.BUS.BusinessLogic
             BusRouteDTO br = new BusRouteDTO();            
             br = input.LoadBusRByID(ID);
             routedetail = br;
+            linelist = loadLineall();
         }
         public static string updateLine(BUSLineDTO input)
         {
             LineDA dtlink = new LineDA();
             if (dtlink.UpdateLine(input))
             {
+                linelist = loadLineall();
                 return ("Chỉnh sửa liên kết thành công");
             }
             else

@@ -28,13 +28,13 @@ namespace BusMapProject.BUS.GUI.AdminPackage
              newroute.strName = tentuyen;
              newroute.strOperationtype = loaihinh;
              newroute.strQuantity = sochuyen;
-             newroute.strTiming = giancach;
+             newroute.strTiming = tgchuyen;
              newroute.bStatus = true;
              newroute.strVehicle = loaixe;
              newroute.strOperationtime = thoigianhoatdong;
              newroute.strTurn1 = luotdi;
              newroute.strTurn2 = luotve;
-             newroute.strDelaytime = tgchuyen;
+             newroute.strDelaytime = giancach;
              newroute.strNote = donvidamnhan;
              if (status.Equals("1")) newroute.bStatus = true;
              else newroute.bStatus = false;

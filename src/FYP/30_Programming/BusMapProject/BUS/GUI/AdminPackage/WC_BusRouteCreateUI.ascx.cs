@@ -29,13 +29,13 @@ namespace BusMapProject.BUS.GUI.AdminPackage
             newroute.strName = tentuyen;
             newroute.strOperationtype = loaihinh;
             newroute.strQuantity = sochuyen;
-            newroute.strTiming = giancach;
+            newroute.strTiming = tgchuyen;
             newroute.bStatus = true;
             newroute.strVehicle = loaixe;
             newroute.strOperationtime = thoigianhoatdong;
             newroute.strTurn1 = luotdi;
             newroute.strTurn2 = luotve;
-            newroute.strDelaytime = tgchuyen;
+            newroute.strDelaytime = giancach;
             newroute.strNote = donvidamnhan;
             string[] aa = luotdi.Split(':');
             for (int i = 1; i < aa.Length; i++)
