@@ -225,7 +225,7 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
         [Ajax.AjaxMethod]
         public System.String BusRoute_SoChuyen()
         {
-            return BusMapProject.BUS.BusinessLogic.BusRouteBL._BusRoute.SoTuyen;
+            return BusMapProject.BUS.BusinessLogic.BusRouteBL._BusRoute.SoChuyen;
         }
         [Ajax.AjaxMethod]
         public System.String BusRoute_ThoiGianChuyen()
