@@ -10,14 +10,16 @@ namespace BusMap.Tests
         readonly Site site;
         public MailTests(Site site) { this.site = site; }
 
-        public static string WaitForMail(Site site, string text)
+        // The contact mail with this question reached the mail stand-in, to the contact address, naming the sender.
+        public static void AssertMailed(Site site, string name, string email, string question)
         {
-            for (int i = 0; i < 60; i++, Thread.Sleep(500))
-            {
-                string m = site.Mails().FirstOrDefault(x => x.Contains(text));
-                if (m != null) return m;
-            }
-            return null;
+            string mail = null;
+            for (int i = 0; i < 60 && mail == null; i++, Thread.Sleep(500))
+                mail = site.Mails().FirstOrDefault(x => x.Contains(question));
+            Assert.NotNull(mail);
+            Assert.Contains("To: contact@busmap.example", mail);
+            Assert.Contains("From: " + name, mail);
+            Assert.Contains("Email: " + email, mail);
         }
 
         [Fact]
@@ -27,11 +29,7 @@ namespace BusMap.Tests
             Assert.Contains("/ajax/BusMapProject.BUS.GUI.MobileWebPackage.EmailM.ashx", page);
             Assert.Equal(true, site.Call("BusMapProject.BUS.GUI.MobileWebPackage.EmailM", "SendingMail",
                 "an@example.com", "contact@busmap.example", "Nguyễn Văn An", "Tuyến số 1 chạy đến mấy giờ?"));
-            string mail = WaitForMail(site, "Tuyến số 1 chạy đến mấy giờ?");
-            Assert.NotNull(mail);
-            Assert.Contains("To: contact@busmap.example", mail);
-            Assert.Contains("From: Nguyễn Văn An", mail);
-            Assert.Contains("Email: an@example.com", mail);
+            AssertMailed(site, "Nguyễn Văn An", "an@example.com", "Tuyến số 1 chạy đến mấy giờ?");
         }
     }
 

@@ -101,11 +101,7 @@ namespace BusMap.Tests
         {
             Assert.Contains("'contact@busmap.example'", site.Get(Page));
             Assert.Equal(true, site.Call(U, "SendingMail", "binh@example.com", "contact@busmap.example", "Trần Thị Bình", "Tuyến số 2 có chạy Chủ nhật không?"));
-            string mail = MailTests.WaitForMail(site, "Tuyến số 2 có chạy Chủ nhật không?");
-            Assert.NotNull(mail);
-            Assert.Contains("To: contact@busmap.example", mail);
-            Assert.Contains("From: Trần Thị Bình", mail);
-            Assert.Contains("Email: binh@example.com", mail);
+            MailTests.AssertMailed(site, "Trần Thị Bình", "binh@example.com", "Tuyến số 2 có chạy Chủ nhật không?");
         }
     }
 
