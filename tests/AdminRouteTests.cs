@@ -92,6 +92,9 @@ namespace BusMap.Tests
             Assert.Contains("id=\"reTurn2\" value=\":" + back + "\"", Page("?searchtype=tt&viewtype=routedetailed_enable"));
             Assert.Equal("Đã chỉnh sửa tuyến xe thành công", site.Call(RouteDetail, "EditRoute", 50, "Bến Thành - Công viên 23/9 (mới)", "Phổ thông", "0,4 km",
                 "60 chuyến/ngày", "5 phút", "15 phút", "06:00 - 18:00", "30 chỗ", "HTX 50", ":" + go, ":" + back, "1"));
+            // the detail and the edit view, reached again, show what was stored
+            Assert.Contains("<td>Giãn cách</td><td>15 phút</td>", Page("?searchtype=tt&viewtype=routedetailed"));
+            Assert.Contains("id=\"reGianCach\" value=\"15 phút\"", Page("?searchtype=tt&viewtype=routedetailed_enable"));
             Assert.Matches("Công viên 23/9 \\(mới\\)</td>\n<td><a [^>]*><span[^>]*>Mở", WebUtility.HtmlDecode((string)site.Call(Admin, "searchbusroute", "(mới)")));
 
             // after update map the public site finds a path on it: route 50 to Bến Thành, then route 1

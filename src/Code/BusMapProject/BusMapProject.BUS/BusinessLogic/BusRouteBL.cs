@@ -310,6 +310,7 @@ namespace BusMapProject.BUS.BusinessLogic
         {
             BusRouteDA input = new BusRouteDA();
             input.UpdateRoute(route);
+            loadDetailRoute(route.nRouteID);
             return 0;
         }
         public static List<BUSLineDTO> loadLineall()
