@@ -30,6 +30,9 @@ namespace BusMap.Tests
             Assert.Equal(true, site.Call("BusMapProject.BUS.GUI.MobileWebPackage.EmailM", "SendingMail",
                 "an@example.com", "contact@busmap.example", "Nguyễn Văn An", "Tuyến số 1 chạy đến mấy giờ?"));
             AssertMailed(site, "Nguyễn Văn An", "an@example.com", "Tuyến số 1 chạy đến mấy giờ?");
+            // a mail that can't be sent is reported, not shown as sent
+            site.Without("smtp", () => Assert.StartsWith("Không gửi được thư: ", site.CallError("BusMapProject.BUS.GUI.MobileWebPackage.EmailM", "SendingMail",
+                "an@example.com", "contact@busmap.example", "Nguyễn Văn An", "Tuyến số 1 có chạy ngày Tết không?")));
         }
     }
 

@@ -53,6 +53,8 @@ namespace BusMap.Tests
             Assert.Equal(new[] { "1. Bến Thành - Bến xe Chợ Lớn", "2. Công viên Đầm Sen - Bến xe Chợ Lớn" }, site.CallList(S, "loadAllBusRoute_RouteName"));
             Assert.Equal(new[] { "1", "2" }, site.CallList(S, "loadAllBusRoute_RouteID"));
             site.Call(S, "loadBusRouteByRouteID", "2");
+            // another user's route in between leaves this user's route as it was
+            site.AsOtherUser(() => site.Call(S, "loadBusRouteByRouteID", "1"));
             Assert.Equal("2", site.Call(S, "BusRoute_SoTuyen"));
             Assert.Equal("Công viên Đầm Sen - Bến xe Chợ Lớn", site.Call(S, "BusRoute_TenTuyen"));
             Assert.Equal("120 chuyến/ngày", site.Call(S, "BusRoute_SoChuyen"));
@@ -64,6 +66,8 @@ namespace BusMap.Tests
         public void ShareM_shows_what_ResultM_captured_and_counts_each_share()
         {
             site.Call(R, "TakePicture", "20001", site.Url + "/Images/map.png", "Lên <b>tuyến số 1</b>", "Từ Bến Thành đến Chợ An Đông");
+            // another user's capture and share page in between are that user's own
+            site.AsOtherUser(() => { site.Call(R, "TakePicture", "20002", site.Url + "/Images/map.png", "Lên <b>tuyến số 2</b>", "Đi Đầm Sen"); site.Get(Pages + "ShareM.aspx"); });
             string page = site.Get(Pages + "ShareM.aspx");
             Assert.Contains("/ajax/" + Sh + ".ashx", page);
             string img = (string)site.Call(Sh, "getImgAddress");

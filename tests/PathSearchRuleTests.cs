@@ -31,6 +31,20 @@ namespace BusMap.Tests
         }
 
         [Fact]
+        public void Changes_of_route_count_one_when_no_route_goes_on_to_the_next_line()
+        {
+            var one = new ResultDTO();
+            one.addLine(Line(1, "A", "B", 1, 1));
+            Assert.StartsWith("0 times", one.getNumberofchangesbroute());
+
+            // routes 1, 2 and 3 run A-B-C, only 3 goes on to D, then only 2 to E
+            var path = new ResultDTO();
+            foreach (var l in new[] { Line(1, "A", "B", 1, 1, 2, 3), Line(2, "B", "C", 1, 1, 2, 3), Line(3, "C", "D", 1, 3), Line(4, "D", "E", 1, 2) })
+                path.addLine(l);
+            Assert.StartsWith("1 times", path.getNumberofchangesbroute());
+        }
+
+        [Fact]
         public void Each_criterion_picks_its_own_path_among_those_the_search_finds()
         {
             // A to D: by route 1 through B (10 m, no change), by routes 2 and 3 through C (2 m, one change), by route 4 straight (20 m)

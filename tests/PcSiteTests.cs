@@ -26,6 +26,8 @@ namespace BusMap.Tests
             string text = (string)site.Call(U, "LoadBusStopByBS_Begin_End", "2", "BS01", "BS06");
             Assert.Contains("Lên <b>tuyến số 1 </b>ở trạm xe tại Bến Thành", text);
             Assert.Contains("Sau đó, lên <b>tuyến số 2 tại </b>", text);
+            // another user's search in between leaves this user's path as it was
+            site.AsOtherUser(() => site.Call(U, "LoadBusStopDetailByName", "Chợ"));
             Assert.Equal(6, site.Call(U, "LoadBusStopByBS_Begin_End_Index"));
             Assert.Equal(new[] { "BS01", "BS02", "BS03", "BS04", "BS05", "BS06" }, site.CallList(U, "LoadBusStopByBS_Begin_End_ID"));
             Assert.Equal("1,2", site.CallList(U, "LoadBusStopByBS_Begin_End_RouteList")[2]);
@@ -57,6 +59,8 @@ namespace BusMap.Tests
             // the locked stop is not found
             Assert.Empty(site.CallList(U, "LoadBusStopDetailByName", "Nhà thờ"));
             Assert.Equal(0, site.Call(U, "LoadBusStopByBS_Begin_End_Index"));
+            // with the database down the search finds nothing, and fails no more
+            site.Without("sql", () => Assert.Empty(site.CallList(U, "LoadBusStopDetailByName", "Chợ")));
         }
 
         [Fact]
@@ -87,6 +91,8 @@ namespace BusMap.Tests
         {
             site.Call(U, "TakePicture", "20001", site.Url + "/Images/map.png", "Lên <b>tuyến số 1 </b>ở trạm xe tại Bến Thành", "Đi Chợ Lớn");
             string page = site.Get(Page + "?tab=capture");
+            // another user's capture and capture tab in between are that user's own
+            site.AsOtherUser(() => { site.Call(U, "TakePicture", "20002", site.Url + "/Images/map.png", "Lên <b>tuyến số 2 </b>", "Đi Đầm Sen"); site.Get(Page + "?tab=capture"); });
             string file = Regex.Match(page, "<img id='capture' src='../../(fb-pics-shared/20001[^']*\\.png)'").Groups[1].Value;
             Assert.NotEqual("", file);
             using (var web = new WebClient())
@@ -102,6 +108,9 @@ namespace BusMap.Tests
             Assert.Contains("'contact@busmap.example'", site.Get(Page));
             Assert.Equal(true, site.Call(U, "SendingMail", "binh@example.com", "contact@busmap.example", "Trần Thị Bình", "Tuyến số 2 có chạy Chủ nhật không?"));
             MailTests.AssertMailed(site, "Trần Thị Bình", "binh@example.com", "Tuyến số 2 có chạy Chủ nhật không?");
+            // the question goes to the site's contact address, whatever address the call names
+            Assert.Equal(true, site.Call(U, "SendingMail", "binh@example.com", "ban@example.com", "Trần Thị Bình", "Tuyến số 1 có chạy ban đêm không?"));
+            MailTests.AssertMailed(site, "Trần Thị Bình", "binh@example.com", "Tuyến số 1 có chạy ban đêm không?");
         }
     }
 

@@ -17,7 +17,7 @@ namespace BusMap.Tests
         public static readonly string Root = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", ".."));
         public readonly string Run = Path.Combine(Path.GetTempPath(), "busmap-test-" + Guid.NewGuid().ToString("N"));
         public readonly string Url = "http://127.0.0.1:" + (Environment.GetEnvironmentVariable("BUSMAP_HTTP_PORT") ?? "8080");
-        public readonly CookieContainer Cookies = new CookieContainer();
+        public CookieContainer Cookies = new CookieContainer();
         public Uri LastUrl;
         static readonly JavaScriptSerializer Json = new JavaScriptSerializer { MaxJsonLength = int.MaxValue };
 
@@ -89,6 +89,21 @@ namespace BusMap.Tests
             return Post(path, string.Join("&", form));
         }
 
+        // Runs the calls as another user: a browser of its own, with its own cookies and so its own session.
+        public void AsOtherUser(Action calls)
+        {
+            CookieContainer mine = Cookies;
+            Cookies = new CookieContainer();
+            try { calls(); } finally { Cookies = mine; }
+        }
+
+        // Runs the calls with one stand-in of the site stopped ("sql", "smtp"), then starts the site again on the same data.
+        public void Without(string part, Action calls)
+        {
+            using (var p = Process.GetProcessById(int.Parse(File.ReadAllText(Path.Combine(Run, part + ".pid")).Trim()))) { p.Kill(); p.WaitForExit(); }
+            try { calls(); } finally { Start(""); }
+        }
+
         // Runs "update map" once for the tests, as the dashboard's view does.
         bool mapUpdated;
         public void UpdateMap()
@@ -106,10 +121,22 @@ namespace BusMap.Tests
         // Calls an [AjaxMethod] through the page's proxy handler; returns the answer's value, fails on its error.
         public object Call(string type, string method, params object[] args)
         {
-            string answer = Send("/ajax/" + type + ".ashx", Json.Serialize(new { method = method, args = args }), "application/json; charset=utf-8");
-            var r = Json.Deserialize<Dictionary<string, object>>(answer);
+            var r = Answer(type, method, args);
             Assert.False(r.ContainsKey("error"), method + ": " + (r.ContainsKey("error") ? r["error"] : ""));
             return r["value"];
+        }
+
+        // Calls an [AjaxMethod]; returns the error it answers, null when none.
+        public string CallError(string type, string method, params object[] args)
+        {
+            var r = Answer(type, method, args);
+            return r.ContainsKey("error") ? (string)r["error"] : null;
+        }
+
+        Dictionary<string, object> Answer(string type, string method, object[] args)
+        {
+            string answer = Send("/ajax/" + type + ".ashx", Json.Serialize(new { method = method, args = args }), "application/json; charset=utf-8");
+            return Json.Deserialize<Dictionary<string, object>>(answer);
         }
 
         public string[] CallList(string type, string method, params object[] args)

@@ -51,5 +51,12 @@ namespace BusMapProject.BUS.BusinessLogic
             set { _name = value; }
         }
 
+        System.Exception _error;
+        public System.Exception Error
+        {
+            get { return _error; }
+            set { _error = value; }
+        }
+
     }
 }

@@ -142,6 +142,7 @@ namespace BusMapProject.BUS.DataTransferObject
             int number = 0;
             string st = " ";
            
+            if (line.Count > 1)
             foreach (int roo in line[0].nRoute)
             {
                 foreach (int roo1 in line[1].nRoute)
@@ -171,7 +172,7 @@ namespace BusMapProject.BUS.DataTransferObject
                          }
                      }
                      if (k == 0) {
-                         routeid.RemoveAt(j);
+                         routeid.RemoveAt(j--);
                      }
                }
                if (routeid.Count == 0) { number++; routeid.Add(line[i + 1].nRoute[0]); st = st + " r " + line[i + 1].nRoute[0]; }

@@ -13,9 +13,9 @@ namespace BusMapProject.BUS.GUI.MobileWebPackage
 {
     public partial class ResultM : System.Web.UI.Page
     {
-        public static HttpCookie ck = new HttpCookie("imgURL");
-        public static HttpCookie ckduongdi = new HttpCookie("duongdi");
-        public static HttpCookie cktieude = new HttpCookie("tieude");
+        public static HttpCookie ck { get { return UserSession.Get(typeof(ResultM), () => new HttpCookie("imgURL")); } }
+        public static HttpCookie ckduongdi { get { return UserSession.Get(typeof(ResultM), () => new HttpCookie("duongdi")); } }
+        public static HttpCookie cktieude { get { return UserSession.Get(typeof(ResultM), () => new HttpCookie("tieude")); } }
         protected void Page_Load(object sender, EventArgs e)
         {
             Ajax.Utility.RegisterTypeForAjax(typeof(ResultM));
@@ -25,7 +25,8 @@ namespace BusMapProject.BUS.GUI.MobileWebPackage
         {
             string imageUrl = strURL;
             string folderUrl = "fb-pics-shared/";
-            string fileName = strFacebookID + DateTime.Now.ToBinary() + ".png";
+            string fileName = System.IO.Path.GetFileName(strFacebookID + DateTime.Now.ToBinary() + ".png");
+            if (new Uri(Context.Request.Url, imageUrl).GetLeftPart(UriPartial.Authority) != Context.Request.Url.GetLeftPart(UriPartial.Authority)) throw new ArgumentException("Địa chỉ ảnh bản đồ không hợp lệ.");
             WebClient wc = new WebClient();
             wc.DownloadFile(imageUrl, Server.MapPath("~/fb-pics-shared/") + fileName);
             ck.Value = folderUrl + fileName;

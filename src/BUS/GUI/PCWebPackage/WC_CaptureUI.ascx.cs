@@ -11,9 +11,9 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
     {
         protected HtmlGenericControl img;
 
-        private static string sValue = "";
-        private static string sDuongdi = "";
-        private static string sTieuDe = "";
+        private static string sValue { get { return UserSession.Get(typeof(WC_CaptureUI), () => ""); } set { UserSession.Set(typeof(WC_CaptureUI), value); } }
+        private static string sDuongdi { get { return UserSession.Get(typeof(WC_CaptureUI), () => ""); } set { UserSession.Set(typeof(WC_CaptureUI), value); } }
+        private static string sTieuDe { get { return UserSession.Get(typeof(WC_CaptureUI), () => ""); } set { UserSession.Set(typeof(WC_CaptureUI), value); } }
 
         protected void Page_Load(object sender, EventArgs e)
         {

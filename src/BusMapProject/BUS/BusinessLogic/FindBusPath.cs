@@ -7,32 +7,32 @@ namespace BusMapProject.BUS.BusinessLogic
     public class FindBusPathBL
     {
  
-        public static ArrayList arrPointList_CoorX = new ArrayList();
-        public static ArrayList arrPointList_CoorY = new ArrayList();
-        public static ArrayList arrPointList_RouteType = new ArrayList();
+        public static ArrayList arrPointList_CoorX { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        public static ArrayList arrPointList_CoorY { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        public static ArrayList arrPointList_RouteType { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
         public static int iPointList_Index = 0;
 
         private const string strPrefixName = "trạm xe tại ";
         private const string strColor = "DarkBlue";
 
-        public static int iAllBusStopIndex = 0;
-        public static ArrayList arrAllBusStopCoorX = new ArrayList();
-        public static ArrayList arrAllBusStopCoorY = new ArrayList();
-        public static ArrayList arrAllBusStopName = new ArrayList();
-        public static ArrayList arrAllBusStopID = new ArrayList();
-        public static ArrayList arrAllBusStopRouteList = new ArrayList();
-        private static DataTable dtbAllBusStop;
+        public static int iAllBusStopIndex { get { return UserSession.Get(typeof(FindBusPathBL), () => 0); } set { UserSession.Set(typeof(FindBusPathBL), value); } }
+        public static ArrayList arrAllBusStopCoorX { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        public static ArrayList arrAllBusStopCoorY { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        public static ArrayList arrAllBusStopName { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        public static ArrayList arrAllBusStopID { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        public static ArrayList arrAllBusStopRouteList { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        private static DataTable dtbAllBusStop { get { return UserSession.Get(typeof(FindBusPathBL), () => (DataTable)null); } set { UserSession.Set(typeof(FindBusPathBL), value); } }
 
         public static DataTable dtbViewPointInResult;
 
-        public static int iBusStopByRouteIndex = 0;
-        public static ArrayList arrBusStopByRouteCoorX = new ArrayList();
-        public static ArrayList arrBusStopByRouteCoorY = new ArrayList();
-        public static ArrayList arrBusStopByRouteName = new ArrayList();
-        public static ArrayList arrBusStopByRouteID = new ArrayList();
-        public static ArrayList arrBusStopByRouteList = new ArrayList();
-        public static ArrayList arrBusStopByRouteNumber = new ArrayList();
-        public static string strThongTinDuongDi = "";
+        public static int iBusStopByRouteIndex { get { return UserSession.Get(typeof(FindBusPathBL), () => 0); } set { UserSession.Set(typeof(FindBusPathBL), value); } }
+        public static ArrayList arrBusStopByRouteCoorX { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        public static ArrayList arrBusStopByRouteCoorY { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        public static ArrayList arrBusStopByRouteName { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        public static ArrayList arrBusStopByRouteID { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        public static ArrayList arrBusStopByRouteList { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        public static ArrayList arrBusStopByRouteNumber { get { return UserSession.Get(typeof(FindBusPathBL), () => new ArrayList()); } }
+        public static string strThongTinDuongDi { get { return UserSession.Get(typeof(FindBusPathBL), () => ""); } set { UserSession.Set(typeof(FindBusPathBL), value); } }
 
         public static void ViewBusPathByBusStopBL(ref string strMessageLog, string strResultType, string strBusStopID_Begin, string strBusStopID_End)
         {
@@ -499,6 +499,7 @@ namespace BusMapProject.BUS.BusinessLogic
             iBusStopByRouteIndex = 0;
 
             DataTable dtb = BusStopDA.ViewBusStopDetailByNameDA(ref strMessageLog, strAddress);
+            if (dtb == null) return arrBusStopByRouteList;
             string strRouteList = "";
             DataTable dtb1;
             foreach (DataRow item in dtb.Rows)

@@ -11,7 +11,7 @@ namespace BusMapProject.BUS.BusinessLogic
     {
       private static string fromAddress = "contact.sender@mail.example";
 		private static string subject = "Liên hệ";
-		private const string fromPassword = "<SMTP_PASSWORD>"; 
+		private static string fromPassword = System.Configuration.ConfigurationManager.AppSettings["MailPassword"];
 
       public static void Send_Mail(string strSendFrom,string strSendTo,string strName , string strComment)
         {
@@ -21,10 +21,12 @@ namespace BusMapProject.BUS.BusinessLogic
             emailInfoPara.fromAddress = fromAddress;
             emailInfoPara.fromPassword = fromPassword;
             emailInfoPara.Subject = subject;
-            emailInfoPara.sendTo = strSendTo;
+            emailInfoPara.sendTo = System.Configuration.ConfigurationManager.AppSettings["ContactAddress"];
             emailInfoPara.sendFrom = strSendFrom;
             emailInfoPara.Name = strName;
             t.Start(emailInfoPara);
+            t.Join();
+            if (emailInfoPara.Error != null) throw new Exception("Không gửi được thư: " + emailInfoPara.Error.Message);
             }
         private static void MailThread(Object obj)
         {
@@ -42,7 +44,7 @@ namespace BusMapProject.BUS.BusinessLogic
             {
                 client.Send(fromAddress, toAddress, subject, strMessage);
             }
-            catch (Exception ex) { }
+            catch (Exception ex) { another.Error = ex; }
         }
 
         public static void saveUserInfoBL(string strFacebookID)

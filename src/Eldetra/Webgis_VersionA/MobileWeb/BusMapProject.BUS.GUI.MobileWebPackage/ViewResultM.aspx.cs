@@ -11,9 +11,9 @@ namespace BusMapProject.BUS.GUI.MobileWebPackage
 {
     public partial class ShareM : System.Web.UI.Page
     {
-        static string sValue = "";
-        static string sDuongdi = "";
-        static string sTieuDe = "";
+        static string sValue { get { return UserSession.Get(typeof(ShareM), () => ""); } set { UserSession.Set(typeof(ShareM), value); } }
+        static string sDuongdi { get { return UserSession.Get(typeof(ShareM), () => ""); } set { UserSession.Set(typeof(ShareM), value); } }
+        static string sTieuDe { get { return UserSession.Get(typeof(ShareM), () => ""); } set { UserSession.Set(typeof(ShareM), value); } }
         protected void Page_Load(object sender, EventArgs e)
         {
            

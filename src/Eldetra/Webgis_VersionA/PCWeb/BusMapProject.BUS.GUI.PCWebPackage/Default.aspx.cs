@@ -15,9 +15,9 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
     {
         private string strBusStopMessageLog = "";
 
-        public static HttpCookie ck = new HttpCookie("imgURL");
-        public static HttpCookie ckduongdi = new HttpCookie("duongdi");
-        public static HttpCookie cktieude = new HttpCookie("tieude");
+        public static HttpCookie ck { get { return UserSession.Get(typeof(DefaultU), () => new HttpCookie("imgURL")); } }
+        public static HttpCookie ckduongdi { get { return UserSession.Get(typeof(DefaultU), () => new HttpCookie("duongdi")); } }
+        public static HttpCookie cktieude { get { return UserSession.Get(typeof(DefaultU), () => new HttpCookie("tieude")); } }
         protected void Page_Load(object sender, EventArgs e)
         {
             Ajax.Utility.RegisterTypeForAjax(typeof(DefaultU));
@@ -28,7 +28,8 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
         {
             string url = strURL;
             string folder = "fb-pics-shared/";
-            string filename = strFacebookID + DateTime.Now.ToBinary() + ".png";
+            string filename = System.IO.Path.GetFileName(strFacebookID + DateTime.Now.ToBinary() + ".png");
+            if (new Uri(Context.Request.Url, url).GetLeftPart(UriPartial.Authority) != Context.Request.Url.GetLeftPart(UriPartial.Authority)) throw new ArgumentException("Địa chỉ ảnh bản đồ không hợp lệ.");
             System.Net.WebClient myWebClient = new System.Net.WebClient();
             myWebClient.DownloadFile(url, Server.MapPath("~/fb-pics-shared/") + filename);
             ck.Value = folder + filename;
