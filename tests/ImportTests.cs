@@ -22,7 +22,7 @@ namespace BusMap.Tests
         const string WrongSheet = "Lỗi: Nội dung file excel không đúng với mẫu import";
 
         // Opens a page and posts its form as a browser does with a file chosen: hidden fields, the button, the file (multipart).
-        string Upload(string path, string fileField, string button, string file)
+        string Upload(string path, string fileField, string button, string file, bool followRedirect = true)
         {
             string page = site.Get(path), boundary = "----busmap" + Guid.NewGuid().ToString("N");
             var body = new MemoryStream();
@@ -37,6 +37,7 @@ namespace BusMap.Tests
             var req = (HttpWebRequest)WebRequest.Create(site.Url + path);
             req.CookieContainer = site.Cookies;
             req.Method = "POST";
+            req.AllowAutoRedirect = followRedirect;
             req.ContentType = "multipart/form-data; boundary=" + boundary;
             using (var s = req.GetRequestStream()) body.WriteTo(s);
             using (var resp = (HttpWebResponse)req.GetResponse())
@@ -49,6 +50,7 @@ namespace BusMap.Tests
 
         static void AssertRowsListed(string page)
         {
+            page = WebUtility.HtmlDecode(page);
             Assert.Contains("<input type='hidden' id='BusStopIndex' value=3 />", page);
             Assert.Contains("id='tda0' >BS60</td><td align=center id='tdb0' >Nhà hát Thành phố</td>", page);
             Assert.Contains("id='tda2' >BS62</td><td align=center id='tdb2' >Chợ Tân Định</td>", page);
@@ -63,6 +65,10 @@ namespace BusMap.Tests
             AssertRowsListed(page);
             Assert.Equal("Thêm trạm thành công", site.Call("BusMapProject.BUS.GUI.AdminPackage.ImportUI", "AddNewBusStop", "BS61", "Bưu điện Thành phố", "106.7,10.78"));
             Assert.Contains("<td style=color:#333>BS61</td>", (string)site.Call(A, "searchbusstop", "Bưu điện"));
+            // another admin's upload between this one's upload and its page leaves this one's sheet as it was
+            Upload(Import, "FileUpload1", "Button1=Tải lên", "stops.xls", false);
+            site.AsOtherUser(() => Upload(Import, "FileUpload1", "Button1=Tải lên", "stops-3-columns.xls"));
+            AssertRowsListed(site.Get(Import + "?type=import"));
         }
 
         [Fact]
@@ -74,6 +80,9 @@ namespace BusMap.Tests
             AssertRowsListed(page);
             Assert.Equal("Thêm trạm thành công", site.Call("BusMapProject.BUS.GUI.AdminPackage.WC_BusStopImportResultUI", "AddNewBusStop", "BS62", "Chợ Tân Định", "106.69,10.79"));
             Assert.Contains("<td style=color:#333>BS62</td>", (string)site.Call(A, "searchbusstop", "Tân Định"));
+            Upload(CreateView, "stopcreate$FileUpload1", "stopcreate$Button1=Tải lên", "stops.xls", false);
+            site.AsOtherUser(() => Upload(CreateView, "stopcreate$FileUpload1", "stopcreate$Button1=Tải lên", "stops-3-columns.xls"));
+            AssertRowsListed(site.Get("/BUS.GUI/AdminPackage/DefaultA.aspx?viewtype=stopimport"));
         }
 
         [Fact]
@@ -85,6 +94,28 @@ namespace BusMap.Tests
             page = Upload(CreateView, "stopcreate$FileUpload1", "stopcreate$Button1=Tải lên", "stops-3-columns.xls");
             Assert.Contains(WrongSheet, page);
             Assert.DoesNotContain("id='tda0'", page);
+        }
+
+        [Fact]
+        public void A_sheet_that_cant_be_read_is_refused_both_ways_and_not_kept()
+        {
+            string temp = Path.Combine(Site.Root, "src", "temp");
+            Func<int> kept = () => Directory.GetFiles(temp).Count(f => Path.GetFileName(f) != "aaa.txt");
+            int before = kept();
+            Assert.Contains("Bạn nên sử dụng file xls để import !", Upload(Import, "FileUpload1", "Button1=Tải lên", "stops.xlsx"));
+            Assert.Contains("Bạn nên sử dụng file xls để import !", Upload(CreateView, "stopcreate$FileUpload1", "stopcreate$Button1=Tải lên", "stops.xlsx"));
+            Assert.Equal(before, kept());
+        }
+
+        [Fact]
+        public void Names_in_a_sheet_are_shown_as_text_both_ways()
+        {
+            foreach (string page in new[] { Upload(Import, "FileUpload1", "Button1=Tải lên", "stops-ampersand.xls"),
+                Upload(CreateView, "stopcreate$FileUpload1", "stopcreate$Button1=Tải lên", "stops-ampersand.xls") })
+            {
+                Assert.Contains(" &amp; Th", page);
+                Assert.Contains("id='tdb0' >Chợ Bình Tây & Tháp Mười</td>", WebUtility.HtmlDecode(page));
+            }
         }
     }
 

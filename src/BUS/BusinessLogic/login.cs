@@ -2,7 +2,7 @@ namespace BusMapProject.BUS.BusinessLogic
 {
     class login
     {
-        public static string username = "";
+        public static string username { get { return UserSession.Get(typeof(login), () => ""); } set { UserSession.Set(typeof(login), value); } }
       
         public static bool CheckAuthorize()
         {
@@ -13,7 +13,8 @@ namespace BusMapProject.BUS.BusinessLogic
 
         public static bool Login(string Username, string pass)
         {
-            if (!Username.Equals("user") || !pass.Equals("user"))
+            string strMessage = "";
+            if (!LoginBL.CheckAccountBL(ref strMessage, new BusMapProject.BUS.DataTransferObject.LoginDTO { Username = Username, Password = pass }))
             {
                 return false;
             }

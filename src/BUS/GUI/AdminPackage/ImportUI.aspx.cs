@@ -21,9 +21,9 @@ namespace BusMapProject.BUS.GUI.AdminPackage
     {
        
       
-        public static bool bImportSuccessful =false;
+        public static bool bImportSuccessful { get { return UserSession.Get(typeof(ImportUI), () => false); } set { UserSession.Set(typeof(ImportUI), value); } }
         public static string strPath = "";
-        public static HttpCookie ck=new HttpCookie("path");
+        public static HttpCookie ck { get { return UserSession.Get(typeof(ImportUI), () => new HttpCookie("path")); } }
         DataTable dt = new DataTable();
         protected void Page_Load(object sender, System.EventArgs e)
         {
@@ -120,7 +120,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
                     table.InnerHtml = table.InnerHtml + "<tr><td width='19'></td><td width='25' align=center><b>STT</b></td><td width='69' align=center><b>Mã Trạm</b></td><td width='187' align=center><b>Tên trạm</b></td></tr>" + '\n';
                     for (int i = 0; i < dt.Rows.Count; i++)
                     {
-                        table.InnerHtml = table.InnerHtml + "<tr><td><input onclick='fnBusStopBinding(this.id)' type='radio' id='rad" + i + "' value='' name='group1' align=center></td><td align=center>" + (i + 1) + "</td><td align=center id='tda" + i + "' >" + dt.Rows[i][0].ToString() + "</td><td align=center id='tdb" + i + "' >" + dt.Rows[i][1].ToString() + "</td><tr>";
+                        table.InnerHtml = table.InnerHtml + "<tr><td><input onclick='fnBusStopBinding(this.id)' type='radio' id='rad" + i + "' value='' name='group1' align=center></td><td align=center>" + (i + 1) + "</td><td align=center id='tda" + i + "' >" + HttpUtility.HtmlEncode(dt.Rows[i][0].ToString()) + "</td><td align=center id='tdb" + i + "' >" + HttpUtility.HtmlEncode(dt.Rows[i][1].ToString()) + "</td><tr>";
                     }
                     table.InnerHtml = table.InnerHtml + "</table>";
                     bImportSuccessful = true;
@@ -169,6 +169,14 @@ namespace BusMapProject.BUS.GUI.AdminPackage
                 File.Delete(path);
             }
         }
+        else
+        {
+            lb1.Text = tempss + '\n' + "Bạn nên sử dụng file xls để import !";
+            if (File.Exists(path))
+            {
+                File.Delete(path);
+            }
+        }
   
     }
 
@@ -199,7 +207,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
                         }
                         else
                         {
-                            string path = Server.MapPath("~/temp/" + Path.GetFileName(FileUpload1.PostedFile.FileName));
+                            string path = Server.MapPath("~/temp/" + Guid.NewGuid().ToString("N") + ".xls");
 
 
                             FileUpload1.PostedFile.SaveAs(path);

@@ -12,7 +12,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
     public class WC_BusStopCreateUI : System.Web.UI.UserControl
     {
         public static String strPath = "";
-        public static System.Web.HttpCookie ck = new System.Web.HttpCookie("path");
+        public static System.Web.HttpCookie ck { get { return UserSession.Get(typeof(WC_BusStopCreateUI), () => new System.Web.HttpCookie("path")); } }
         protected FileUpload FileUpload1;
 
         protected void Page_Load(object sender, EventArgs e)
@@ -81,7 +81,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         {
             if (FileUpload1.HasFile)
             {
-                string path = Server.MapPath("~/temp/" + System.IO.Path.GetFileName(FileUpload1.PostedFile.FileName));
+                string path = Server.MapPath("~/temp/" + Guid.NewGuid().ToString("N") + ".xls");
                 FileUpload1.PostedFile.SaveAs(path);
                 ck.Value = path;
             }

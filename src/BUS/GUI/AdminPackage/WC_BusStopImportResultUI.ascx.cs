@@ -101,7 +101,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
 
                         for (int i = 0; i < dt.Rows.Count; i++)
                         {
-                            table.InnerHtml = table.InnerHtml + "<tr><td>" + "<input onclick='fnBusStopBinding(this.id)' type='radio' id='rad" + i + "' value='' name='group1' align=center></td><td align=center>" + (i + 1) + "</td><td align=center id='tda" + i + "' >" + dt.Rows[i][0].ToString() + "</td><td align=center id='tdb" + i + "' >" + dt.Rows[i][1].ToString() + "</td><tr>";
+                            table.InnerHtml = table.InnerHtml + "<tr><td>" + "<input onclick='fnBusStopBinding(this.id)' type='radio' id='rad" + i + "' value='' name='group1' align=center></td><td align=center>" + (i + 1) + "</td><td align=center id='tda" + i + "' >" + System.Web.HttpUtility.HtmlEncode(dt.Rows[i][0].ToString()) + "</td><td align=center id='tdb" + i + "' >" + System.Web.HttpUtility.HtmlEncode(dt.Rows[i][1].ToString()) + "</td><tr>";
                         }
 
                         table.InnerHtml = table.InnerHtml + "</table>";
@@ -134,6 +134,14 @@ namespace BusMapProject.BUS.GUI.AdminPackage
                     System.IO.File.Delete(path);
                 }
             }
+            else
+            {
+                lb1.Text = strError + "\n" + "Bạn nên sử dụng file xls để import !";
+                if (System.IO.File.Exists(path))
+                {
+                    System.IO.File.Delete(path);
+                }
+            }
         }
 
         [Ajax.AjaxMethod()]
@@ -153,6 +161,6 @@ namespace BusMapProject.BUS.GUI.AdminPackage
             return BusStopBL.addBusStop(cbs);
 
         }
-        public static bool bImportSuccessful = false;
+        public static bool bImportSuccessful { get { return UserSession.Get(typeof(WC_BusStopImportResultUI), () => false); } set { UserSession.Set(typeof(WC_BusStopImportResultUI), value); } }
     }
 }

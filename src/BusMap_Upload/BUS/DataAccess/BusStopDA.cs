@@ -234,7 +234,7 @@ namespace BusMapProject.BUS.DataAccess
             command = new SqlCommand("SP_UPDATEBUSSTOPSTATUS", conn);
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.Add("@BS_ID", SqlDbType.NVarChar).Value = bs.BusStopID;
-            command.Parameters.Add("@BS_STATUS", SqlDbType.Int).Value = bs.BusStopStatus;
+            command.Parameters.Add("@BS_STATUS", SqlDbType.Int).Value = status;
             conn.Open();
             command.ExecuteNonQuery();
             conn.Close();

@@ -18,7 +18,7 @@ namespace BusMapProject.BUS.GUI
                 table.InnerHtml += "<tr><td width='37'><b>STT</b></td><td width='180' align=center><b>Tên tài khoản</b></td><td width='138' align=center><b>Ngày truy cập gần nhất</b></td><td width='67' align=center><b>Số lần chia sẻ</b></td></tr>"+'\n';
                 for(int i=0;i<dt.Rows.Count;i++)
                 {
-                    table.InnerHtml += "<tr class='enable'><td style='color:#333' align=center>" + dt.Rows[i][0].ToString() + "</td><td style='color:#333' align=center>" + dt.Rows[i][1].ToString() + "</td><td style='color:#333' align=center>" + dt.Rows[i][2].ToString() + "</td><td style='color:#333' align=center>" + dt.Rows[i][3].ToString() + "</td></tr>";
+                    table.InnerHtml += "<tr class='enable'><td style='color:#333' align=center>" + HttpUtility.HtmlEncode(dt.Rows[i][0].ToString()) + "</td><td style='color:#333' align=center>" + HttpUtility.HtmlEncode(dt.Rows[i][1].ToString()) + "</td><td style='color:#333' align=center>" + HttpUtility.HtmlEncode(dt.Rows[i][2].ToString()) + "</td><td style='color:#333' align=center>" + HttpUtility.HtmlEncode(dt.Rows[i][3].ToString()) + "</td></tr>";
                 }
                 table.InnerHtml += "</table>";
             }
