@@ -4,7 +4,7 @@ using Xunit;
 
 namespace BusMap.Tests
 {
-    // Connections between stops and bus routes on the dashboard. The network stays a tree for the path search:
+    // Connections between stops and bus routes on the dashboard. The connections they add:
     // a one-way connection to the locked stop BS08, and a route over new connections BS01 <-> BS07 (so that
     // update map makes no walking link of them).
     [Collection("adminroute")]
@@ -32,6 +32,8 @@ namespace BusMap.Tests
         {
             Assert.Contains("/ajax/" + ConnCreate + ".ashx", Page("?viewtype=connectioncreate"));
             site.Call(ConnCreate, "load", "BS08");
+            // another admin's stop in between leaves this one's as it was
+            site.AsOtherUser(() => site.Call(ConnCreate, "load", "BS01"));
             Assert.Equal("Nhà thờ Đức Bà", site.Call(ConnCreate, "LoadBusStopDetailType", 2));
             Assert.Equal("Chưa chọn điểm kết nối", site.Call(ConnCreate, "AddNewConnection", "BS06", "BS08", "6500", ""));
             Assert.Equal("Chưa chọn điểm kết nối", site.Call(ConnCreate, "AddNewConnection", "BS06", "BS08", "", ":106.66,10.77"));

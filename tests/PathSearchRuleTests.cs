@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using BusMapProject.BUS.BusinessLogic;
 using BusMapProject.BUS.DataTransferObject;
 using Xunit;
@@ -42,6 +43,18 @@ namespace BusMap.Tests
             foreach (var l in new[] { Line(1, "A", "B", 1, 1, 2, 3), Line(2, "B", "C", 1, 1, 2, 3), Line(3, "C", "D", 1, 3), Line(4, "D", "E", 1, 2) })
                 path.addLine(l);
             Assert.StartsWith("1 times", path.getNumberofchangesbroute());
+        }
+
+        [Fact]
+        public void The_search_finds_each_path_once_whole_past_a_loop()
+        {
+            // A-B-C-A is a loop; from A to D through B and E, through B and C, and through C
+            var lines = new List<BUSLineDTO> { Line(1, "A", "B", 1, 1), Line(2, "B", "E", 1, 3), Line(3, "E", "D", 1, 3), Line(4, "B", "C", 1, 1),
+                Line(5, "C", "D", 1, 1), Line(6, "A", "C", 1, 2), Line(7, "C", "A", 1, 4) };
+            var found = new List<ResultDTO>();
+            UpdateMapBL.cnod = "";
+            UpdateMapBL.Core("A", "A", new List<BUSLineDTO>(), "D", lines, found);
+            Assert.Equal(new[] { "ABED", "ABCD", "ACD" }, found.Select(r => r.printNodeinRoute()));
         }
 
         [Fact]

@@ -77,10 +77,13 @@ namespace BusMap.Tests
             Assert.Equal("5 - 10 phút", site.Call(U, "BusRoute_GianCach"));
 
             Assert.Null(site.Call(U, "loadBusStop_ByRouteID", "1"));
+            // another user's route in between leaves this user's stops and points as they were
+            site.AsOtherUser(() => site.Call(U, "loadBusStop_ByRouteID", "2"));
             Assert.Equal(new[] { "BS01", "BS02", "BS03" }, site.CallList(U, "loadBusStopByRoute_ID"));
             Assert.Equal("106.6513", site.CallList(U, "loadBusStopByRouteID_CoorX")[2]);
 
             Assert.Null(site.Call(U, "loadBusRoute_ByRouteID", "1"));
+            site.AsOtherUser(() => site.Call(U, "loadBusRoute_ByRouteID", "2"));
             string[] x = site.CallList(U, "loadBusRoute_CoorX");
             Assert.Equal(9, x.Length); // the first stop, the 7 points of lines 1 and 2, the last stop
             Assert.Equal(new[] { "106.6981", "106.6513" }, new[] { x[0], x[8] });

@@ -112,7 +112,12 @@ namespace BusMap.Tests
             Get("/BUS.GUI/AdminPackage/DefaultA.aspx?viewtype=updatebusmap");
             const string a = "BusMapProject.BUS.GUI.AdminPackage.DefaultA";
             int n = Convert.ToInt32(Call(a, "LoadVirtualRoute_Index"));
-            for (int i = 0; i < n; i++) Call(a, "GetDistanceAndTimeTravel", "450", "324");
+            for (int i = 0; i < n; i++)
+            {
+                Call(a, "GetDistanceAndTimeTravel", "450", "324");
+                // another admin opening the view meanwhile leaves this one's walking links as they were
+                if (i == 0) AsOtherUser(() => Get("/BUS.GUI/AdminPackage/DefaultA.aspx?viewtype=updatebusmap"));
+            }
             Call(a, "Delete");
             Call(a, "Calculate");
             mapUpdated = true;

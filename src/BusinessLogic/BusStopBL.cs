@@ -51,7 +51,7 @@ namespace BusMapProject.BUS.BusinessLogic
             return tableHTML;
         }
         public static List<BusStopDTO> bslist = loadBusStopList();
-        public static BusStopDTO detail = new BusStopDTO();
+        public static BusStopDTO detail { get { return UserSession.Get(typeof(BusStopBL), () => new BusStopDTO()); } set { UserSession.Set(typeof(BusStopBL), value); } }
         public static string loadTable()
         {
             List<BusStopDTO> liststop = new List<BusStopDTO>();

@@ -267,6 +267,7 @@ namespace BusMapProject.BUS.DataAccess
                     }
                 }
             }
+            i = 1;
             if (br.line_t2.Count != 0)
             {
                 if (br.line_t2.Count > 0)
@@ -334,8 +335,8 @@ namespace BusMapProject.BUS.DataAccess
             conn.Close();
             BusRouteDTO route = new BusRouteDTO();
             route.nRouteID = Int32.Parse(dt.Rows[0][0].ToString());
-            route.strName = dt.Rows[0][1].ToString();
-            route.nRoutenumber = Int32.Parse(dt.Rows[0][3].ToString());
+            route.strName = dt.Rows[0][3].ToString();
+            route.nRoutenumber = Int32.Parse(dt.Rows[0][2].ToString());
 
             return route;
 

@@ -13,14 +13,14 @@ namespace BusMapProject.BUS.BusinessLogic
         // Truyền các message ra GUI
         public static ArrayList arrBusRouteName { get { return UserSession.Get(typeof(BusRouteBL), () => new ArrayList()); } }
         public static ArrayList arrBusRouteID { get { return UserSession.Get(typeof(BusRouteBL), () => new ArrayList()); } }
-        public static ArrayList arrBusStopByRouteCoorX = new ArrayList(); 
-        public static ArrayList arrBusStopByRouteCoorY = new ArrayList();
-        public static ArrayList arrBusStopByRouteName = new ArrayList();     
-        public static ArrayList arrBusStopByRouteID = new ArrayList();    
+        public static ArrayList arrBusStopByRouteCoorX { get { return UserSession.Get(typeof(BusRouteBL), () => new ArrayList()); } } 
+        public static ArrayList arrBusStopByRouteCoorY { get { return UserSession.Get(typeof(BusRouteBL), () => new ArrayList()); } }
+        public static ArrayList arrBusStopByRouteName { get { return UserSession.Get(typeof(BusRouteBL), () => new ArrayList()); } }     
+        public static ArrayList arrBusStopByRouteID { get { return UserSession.Get(typeof(BusRouteBL), () => new ArrayList()); } }    
         public static BusRouteDTO _BusRoute { get { return UserSession.Get(typeof(BusRouteBL), () => (BusRouteDTO)null); } set { UserSession.Set(typeof(BusRouteBL), value); } }
         // Lại là truyền CoorX và CoorY của các đường đi trên bản đồ sang GUI
-        public static ArrayList arrPointList_CoorX = new ArrayList();
-        public static ArrayList arrPointList_CoorY = new ArrayList();
+        public static ArrayList arrPointList_CoorX { get { return UserSession.Get(typeof(BusRouteBL), () => new ArrayList()); } }
+        public static ArrayList arrPointList_CoorY { get { return UserSession.Get(typeof(BusRouteBL), () => new ArrayList()); } }
         public static DataTable dtbViewPointInResult;
 
         public static List<BusRouteDTO> busroutelist = loadRouteList();

@@ -12,13 +12,13 @@ namespace BusMapProject.BUS.BusinessLogic
     public class UpdateMapBL
     {
         private const string Radius = "0.005";
-        public static ArrayList arrVirtualRoute_BSBegin = new ArrayList();
-        public static ArrayList arrVirtualRoute_BSEnd = new ArrayList();
-        public static ArrayList arrVirtualRoute_BSBegin_CoorX = new ArrayList();
-        public static ArrayList arrVirtualRoute_BSBegin_CoorY = new ArrayList();
-        public static ArrayList arrVirtualRoute_BSEnd_CoorX = new ArrayList();
-        public static ArrayList arrVirtualRoute_BSEnd_CoorY = new ArrayList();
-        public static int iCount = 0;
+        public static ArrayList arrVirtualRoute_BSBegin { get { return UserSession.Get(typeof(UpdateMapBL), () => new ArrayList()); } }
+        public static ArrayList arrVirtualRoute_BSEnd { get { return UserSession.Get(typeof(UpdateMapBL), () => new ArrayList()); } }
+        public static ArrayList arrVirtualRoute_BSBegin_CoorX { get { return UserSession.Get(typeof(UpdateMapBL), () => new ArrayList()); } }
+        public static ArrayList arrVirtualRoute_BSBegin_CoorY { get { return UserSession.Get(typeof(UpdateMapBL), () => new ArrayList()); } }
+        public static ArrayList arrVirtualRoute_BSEnd_CoorX { get { return UserSession.Get(typeof(UpdateMapBL), () => new ArrayList()); } }
+        public static ArrayList arrVirtualRoute_BSEnd_CoorY { get { return UserSession.Get(typeof(UpdateMapBL), () => new ArrayList()); } }
+        public static int iCount { get { return UserSession.Get(typeof(UpdateMapBL), () => 0); } set { UserSession.Set(typeof(UpdateMapBL), value); } }
 
         // Lay tram Xe Buyt trong Bo Dem Tram Xe Buyt
         public static DataTable ViewBusStopInBoundaryBL(ref string strMessageLog, UpdateMapDTO umBusStopRadius)
@@ -76,12 +76,14 @@ namespace BusMapProject.BUS.BusinessLogic
                 SetResult(resultline, fnode, res);
                 resultline.Clear();
             } else {
+                String guard = cnod;
                 foreach (BUSLineDTO a in line) { 
-                    if (a.sourceNode.Equals(node) && !cnod.Equals( a.targetNode)) {
+                    if (a.sourceNode.Equals(node) && !cnod.Equals( a.targetNode) && !resultline.Exists(l => l.sourceNode.Equals(a.targetNode))) {
                         cnod = node;
                         resultline.Add(a);
                         
-                        Core(fnode, a.targetNode, resultline, lnode, line, res);
+                        Core(fnode, a.targetNode, new List<BUSLineDTO>(resultline), lnode, line, res);
+                        cnod = guard;
                         if(resultline.Count==1)
                             resultline.RemoveAt(0);
                         else if (resultline.Count > 1) 
