@@ -284,7 +284,7 @@ namespace BusMapProject.BUS.DataAccess
             List<BusStopDTO> bs = new List<BusStopDTO>();
             for (int i = 0; i < dt.Rows.Count; i++)
             {
-                BusStopDTO bu = new BusStopDTO(dt.Rows[i][0].ToString(), dt.Rows[i][1].ToString(), float.Parse(dt.Rows[i][2].ToString()), float.Parse(dt.Rows[i][3].ToString()), int.Parse(dt.Rows[i][4].ToString()));
+                BusStopDTO bu = new BusStopDTO(dt.Rows[i][0].ToString(), dt.Rows[i][1].ToString(), float.Parse(dt.Rows[i][3].ToString()), float.Parse(dt.Rows[i][4].ToString()), int.Parse(dt.Rows[i][5].ToString()));
                 bs.Add(bu);
             }
             conn.Close();
@@ -299,7 +299,7 @@ namespace BusMapProject.BUS.DataAccess
             adapter.Fill(dt1);
             for (int i = 0; i < dt1.Rows.Count; i++)
             {
-                BusStopDTO bu = new BusStopDTO(dt1.Rows[i][0].ToString(), dt1.Rows[i][1].ToString(), float.Parse(dt1.Rows[i][2].ToString()), float.Parse(dt1.Rows[i][3].ToString()), int.Parse(dt1.Rows[i][4].ToString()));
+                BusStopDTO bu = new BusStopDTO(dt1.Rows[i][0].ToString(), dt1.Rows[i][1].ToString(), float.Parse(dt1.Rows[i][3].ToString()), float.Parse(dt1.Rows[i][4].ToString()), int.Parse(dt1.Rows[i][5].ToString()));
                 bs.Add(bu);
             }
             conn.Close();
