@@ -95,8 +95,7 @@ namespace BusMapProject.BUS.BusinessLogic
             arrBusStopByRouteCoorY.Clear();
             arrBusStopByRouteName.Clear();
             arrBusStopByRouteID.Clear();
-            DataTable dtbBusStopByRoute = new DataTable();
-            dtbBusStopByRoute = BusRouteDA.LoadBusStopByRouteIDDA(ref strMessageLog, strBusRouteID);
+            DataTable dtbBusStopByRoute = BusRouteDA.LoadBusStopByRouteIDDA(ref strMessageLog, strBusRouteID);
 
             if (dtbBusStopByRoute != null)
             {
@@ -127,16 +126,14 @@ namespace BusMapProject.BUS.BusinessLogic
         {
             arrPointList_CoorX.Clear();
             arrPointList_CoorY.Clear();
-            DataTable dtbBusRouteInLine = new DataTable();
-            dtbBusRouteInLine = BusRouteDA.ViewPointInRouteIDDA(ref strMessageLog, strRouteID);
+            DataTable dtbBusRouteInLine = BusRouteDA.ViewPointInRouteIDDA(ref strMessageLog, strRouteID);
             if (dtbBusRouteInLine != null)
             {                
                 arrPointList_CoorX.Clear();
                 arrPointList_CoorY.Clear();
                 
                 #region Them tram dau va tram cuoi vao duong di cua tuyen
-                DataTable dtBusStopBeginEnd = new DataTable();
-                dtBusStopBeginEnd = BusRouteDA.LoadBusStopBeginEndByRouteIDDA(ref strMessageLog, strRouteID);
+                DataTable dtBusStopBeginEnd = BusRouteDA.LoadBusStopBeginEndByRouteIDDA(ref strMessageLog, strRouteID);
                 if (dtBusStopBeginEnd != null)
                 {
                     if (dtBusStopBeginEnd.Rows.Count == 2)
@@ -203,8 +200,7 @@ namespace BusMapProject.BUS.BusinessLogic
         }
         public static string loadTable()
         {
-            List<BusRouteDTO> allbusroutelist = new List<BusRouteDTO>();
-            allbusroutelist = loadRouteList();
+            List<BusRouteDTO> allbusroutelist = loadRouteList();
             string sreturn = '\n' + "<table width=450 border=1 align=center class=dstram>" + '\n';
             sreturn += "<tr>" + '\n';
             sreturn += "<td width=22></td>" + '\n';
@@ -236,17 +232,13 @@ namespace BusMapProject.BUS.BusinessLogic
         public static List<BusRouteDTO> loadRouteList()
         {
             BusRouteDA input = new BusRouteDA();
-            List<BusRouteDTO> allbusroutelist = new List<BusRouteDTO>();
-            allbusroutelist = input.LoadAllBusRoute();
-            return allbusroutelist;
+            return input.LoadAllBusRoute();
         }
 
         public static void loadDetailRoute(int ID)
         {
             BusRouteDA input = new BusRouteDA();
-            BusRouteDTO br = new BusRouteDTO();            
-            br = input.LoadBusRByID(ID);
-            routedetail = br;
+            routedetail = input.LoadBusRByID(ID);
             linelist = loadLineall();
         }
         public static string updateLine(BUSLineDTO input)
@@ -284,8 +276,7 @@ namespace BusMapProject.BUS.BusinessLogic
             if (status == 0)
                 istatus = false;
             BusRouteDA input = new BusRouteDA();
-            BusRouteDTO temp = new BusRouteDTO();
-            temp = input.LoadBusRByID(id);
+            BusRouteDTO temp = input.LoadBusRByID(id);
             if (temp.bStatus != istatus)
             {
                 temp.bStatus = istatus;
@@ -322,7 +313,6 @@ namespace BusMapProject.BUS.BusinessLogic
         }
         public static void setLineContent(int id)
         {
-            BUSLineDTO temp = new BUSLineDTO();
             foreach (BUSLineDTO line in linelist)
             {
                 if (id == line.LineID)
@@ -333,7 +323,6 @@ namespace BusMapProject.BUS.BusinessLogic
             }
             BusStopDA input = new BusStopDA();
             bst1 = input.loadBSbyID(lin.sourceNode);
-            string first = lin.sourceNode;
             bst2 = input.loadBSbyID(lin.targetNode);
             BusRouteDA input2 = new BusRouteDA();
             connectionpoint = input2.LoadPointString(id);
@@ -341,7 +330,6 @@ namespace BusMapProject.BUS.BusinessLogic
 
         public static string getLineContent(int id, int type)
         {
-            BUSLineDTO temp = new BUSLineDTO();
             foreach (BUSLineDTO line in linelist)
             {
                 if (id == line.LineID)
@@ -359,7 +347,6 @@ namespace BusMapProject.BUS.BusinessLogic
         }
         public static string loadLineContent(int id, int type)
         {
-            BUSLineDTO temp = new BUSLineDTO();
             foreach (BUSLineDTO line in linelist)
             {
                 if (id.Equals(line.LineID))

@@ -9,8 +9,7 @@ namespace BusMapProject.BUS.BusinessLogic
     {
         public static string loadBusStopByBusRouteID(int ID)
         {
-            List<BusStopDTO> liststop = new List<BusStopDTO>();
-            liststop = BusStopDA.loadBusStopByRouteID(ID);
+            List<BusStopDTO> liststop = BusStopDA.loadBusStopByRouteID(ID);
             int i = 0;
             string tableHTML = "\n" + "<table width=450 border=1 align=center class=dstram id=tables>" + "\n";
             tableHTML = tableHTML + "<tr>" + "\n";
@@ -54,8 +53,7 @@ namespace BusMapProject.BUS.BusinessLogic
         public static BusStopDTO detail { get { return UserSession.Get(typeof(BusStopBL), () => new BusStopDTO()); } set { UserSession.Set(typeof(BusStopBL), value); } }
         public static string loadTable()
         {
-            List<BusStopDTO> liststop = new List<BusStopDTO>();
-            liststop = loadBusStopList();                      
+            List<BusStopDTO> liststop = loadBusStopList();                      
            
             int i = 0;
             string tableHTML = "\n" + "<table width=450 border=1 align=center class=dstram id=tables>" + "\n";
@@ -99,8 +97,7 @@ namespace BusMapProject.BUS.BusinessLogic
         public static string searchByName(string strBStopname)
         {
             BusStopDA bsDA = new BusStopDA();
-            List<BusStopDTO> temp = new List<BusStopDTO>();
-            temp = bsDA.LoadSearchBustopAsName(strBStopname);
+            List<BusStopDTO> temp = bsDA.LoadSearchBustopAsName(strBStopname);
             int i = 0;
             string tableHTML = "\n" + "<table width=450 border=1 align=center class=dstram id=tables>" + "\n";
             tableHTML = tableHTML + "<tr>" + "\n";
@@ -143,14 +140,11 @@ namespace BusMapProject.BUS.BusinessLogic
         public static List<BusStopDTO> loadBusStopList()
         {
             BusStopDA bsDA = new BusStopDA();
-            List<BusStopDTO> temp = new List<BusStopDTO>();
-            temp = bsDA.LoadAllBusStop();
-            return temp;
+            return bsDA.LoadAllBusStop();
         }
 
         public static void loadBusStopDetail(string id)
         {
-            BusStopDTO _var = new DataTransferObject.BusStopDTO();
             BusStopDA dao = new BusStopDA();
             detail = dao.LoadBustopByID(id);
         }
@@ -182,14 +176,12 @@ namespace BusMapProject.BUS.BusinessLogic
         }
         public static void changeStatus(string id,int status)
         {
-            BusStopDA _var = new BusStopDA();
             BusStopDA dao = new BusStopDA();
-            BusStopDTO chdetail = new DataTransferObject.BusStopDTO();
-            chdetail = dao.loadBSbyID(id);
+            BusStopDTO chdetail = dao.loadBSbyID(id);
             if (chdetail.BusStopStatus!=status)
             {
                 chdetail.BusStopStatus = status;
-                _var.UpdateBusStopStatus(chdetail, status);
+                dao.UpdateBusStopStatus(chdetail, status);
                 bslist = loadBusStopList();
             }
             

@@ -95,7 +95,6 @@ namespace BusMapProject.BUS.BusinessLogic
 
         public static void SetResult(List<BUSLineDTO> resultline, String fnode, List<ResultDTO> res)
         { 
-            BusRouteDTO route = new BusRouteDTO();
             ResultDTO result = new ResultDTO();
 
             foreach ( BUSLineDTO a in resultline)
@@ -112,8 +111,6 @@ namespace BusMapProject.BUS.BusinessLogic
         }
 
         public static ResultDTO releaseShortest(List<ResultDTO> res) {
-            string number = "";
-            List<string> LNum = new List<string>();
             ResultDTO max = res[0];
             for (int i = 1; i < res.Count; i++) 
             {
@@ -140,7 +137,6 @@ namespace BusMapProject.BUS.BusinessLogic
         public static ResultDTO releaseLeastChange(List<ResultDTO> res) 
         {
             int number = res[0].getnumber().Length;
-            int min = res[0].change;
             ResultDTO result = res[0];
             for (int i = 1; i < res.Count; i++) 
             {

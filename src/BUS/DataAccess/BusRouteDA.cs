@@ -44,14 +44,11 @@ namespace BusMapProject.BUS.DataAccess
             objCmd.Connection = strCon;
             objCmd.CommandType = CommandType.StoredProcedure;
 
-            string tmp = "@BS_STARTED_ID";
-            objCmd.Parameters.Add(new SqlParameter(tmp, SqlDbType.NVarChar, 10)).Value = BusStopID_Begin;
+            objCmd.Parameters.Add(new SqlParameter("@BS_STARTED_ID", SqlDbType.NVarChar, 10)).Value = BusStopID_Begin;
 
-            tmp = "@BS_END_ID";
-            objCmd.Parameters.Add(new SqlParameter(tmp, SqlDbType.NVarChar, 10)).Value = BusStopID_End;
+            objCmd.Parameters.Add(new SqlParameter("@BS_END_ID", SqlDbType.NVarChar, 10)).Value = BusStopID_End;
 
-            tmp = "@DISTANCE";
-            objCmd.Parameters.Add(new SqlParameter(tmp,SqlDbType.Float)).Value = strDistance;
+            objCmd.Parameters.Add(new SqlParameter("@DISTANCE",SqlDbType.Float)).Value = strDistance;
 
             SqlDataAdapter da = new SqlDataAdapter(objCmd);
             try
@@ -531,7 +528,6 @@ namespace BusMapProject.BUS.DataAccess
             BusStopDTO busStop2 = DataAccess.LoadBustopByID(strBusStop2);
 
             List<cSinglePoint> way = new List<cSinglePoint>();
-            cPoint Point3 = new cPoint();
             for (int i = 1; i < dt2.Rows.Count - 1; i++)
             {
                 cSinglePoint p = new cSinglePoint();

@@ -83,7 +83,6 @@ namespace BusMapProject.BUS.DataAccess
 
             templine.Clear();
             temp.LoadLineAll(templine);
-            BUSLineDTO owninitlinecreate = new BUSLineDTO();
             foreach (BUSLineDTO onein in templine)
             {
                 if (onein.sourceNode.Equals(input.sourceNode) && onein.targetNode.Equals(input.targetNode))
@@ -170,7 +169,6 @@ namespace BusMapProject.BUS.DataAccess
             LineDA t1 = new LineDA();
             List<BUSLineDTO> lindata = new List<BUSLineDTO>();
             t1.LoadLineAll(lindata);
-            BUSLineDTO owninitlinecreate = new BUSLineDTO();
             foreach (BUSLineDTO onein in lindata)
             {
                 if (onein.sourceNode.Equals(input.sourceNode) && onein.targetNode.Equals(input.targetNode))

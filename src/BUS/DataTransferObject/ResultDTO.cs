@@ -107,7 +107,6 @@ namespace BusMapProject.BUS.DataTransferObject
             string st = "\n";
             int path = 0;           
             bool co=false;
-            bool co1 = false;
             path = getroute(line[0], line);
             if (path == 0) { return "0"; }
             routeid.Add(path);

@@ -50,8 +50,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
     [AjaxMethod]
     public string AddNewBusStop(string id, string StrName, string coord)
     {
-        string coordCheck = coord;
-        string[] temp = coordCheck.Split(',');
+        string[] temp = coord.Split(',');
 
         float x = float.Parse(temp[0]);
         float y = float.Parse(temp[1]);
@@ -71,7 +70,6 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         OleDbDataAdapter myCommand = null;
 
 
-        string filesplit = path.Substring(path.Length - 1, 1);
        
          OleDbConnectionStringBuilder connBuilder = new OleDbConnectionStringBuilder();
          connBuilder.Provider = "Microsoft.Jet.OLEDB.4.0";
@@ -102,7 +100,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
 
 
                 if (w != null)
-                    ((System.IDisposable)w).Dispose();
+                    w.Dispose();
             }
         }
         if (myDataSet.Tables.Count > 0)
@@ -141,7 +139,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
 
 
                         if (w != null)
-                            ((System.IDisposable)w).Dispose();
+                            w.Dispose();
                     }
                 }
             }
@@ -160,7 +158,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
 
 
                         if (w != null)
-                            ((System.IDisposable)w).Dispose();
+                            w.Dispose();
                     }
 
             }

@@ -62,8 +62,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
          [AjaxMethod]
          public string LoadStatus()
          {
-             string temp = BusRouteBL.routedetail.bStatus.ToString();
-             return temp;
+             return BusRouteBL.routedetail.bStatus.ToString();
          }
          [AjaxMethod]
          public string LoadMap()
@@ -81,8 +80,6 @@ namespace BusMapProject.BUS.GUI.AdminPackage
          [AjaxMethod]
          public string Loadbs(int type)           // 1-first; 2-end
          {
-             List<string> liststring = new List<string>();
-             string temp = "";
              if (type == 1)
              {
                  int temp1 = BusRouteBL.routedetail.line[0].LineID;

@@ -117,14 +117,12 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         public string LoadLineContent(int id, int t)
         {
             BusMapProject.BUS.BusinessLogic.BusRouteBL.setLineContent(id);
-            string aaa;
             if (t == 1)
                 return BusMapProject.BUS.BusinessLogic.BusRouteBL.bst1.BusStopID;
             else if (t == 2)
                 return BusMapProject.BUS.BusinessLogic.BusRouteBL.bst2.BusStopID;
             else if (t == 3)
             {
-                 aaa = BusMapProject.BUS.BusinessLogic.BusRouteBL.connectionpoint;
                 return BusMapProject.BUS.BusinessLogic.BusRouteBL.connectionpoint;
             }
             else if (t == 4)

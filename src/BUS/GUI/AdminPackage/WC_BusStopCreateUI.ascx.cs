@@ -62,8 +62,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         [Ajax.AjaxMethod()]
         public string AddNewBusStop(string id, string StrName, string coord)
         {
-            string output = coord;
-            string[] coor = output.Split(',');
+            string[] coor = coord.Split(',');
             float coorX = float.Parse(coor[0]);
             float coorY = float.Parse(coor[1]);
 

@@ -22,8 +22,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         [AjaxMethod]
         public string UpdateBusStop(string id, string StrName, string coord, int iStatus)
         {
-            string coordCheck = coord;
-            string[] temp = coordCheck.Split(',');
+            string[] temp = coord.Split(',');
 
             float x = float.Parse(temp[0]);
             float y = float.Parse(temp[1]);

@@ -23,12 +23,11 @@ namespace BusMapProject.BUS.GUI.MobileWebPackage
         [Ajax.AjaxMethod]
         public void TakePicture(string strFacebookID, string strURL, string sDuongDi, string sTieuDe)
         {
-            string imageUrl = strURL;
             string folderUrl = "fb-pics-shared/";
             string fileName = System.IO.Path.GetFileName(strFacebookID + DateTime.Now.ToBinary() + ".png");
-            if (new Uri(Context.Request.Url, imageUrl).GetLeftPart(UriPartial.Authority) != Context.Request.Url.GetLeftPart(UriPartial.Authority)) throw new ArgumentException("Địa chỉ ảnh bản đồ không hợp lệ.");
+            if (new Uri(Context.Request.Url, strURL).GetLeftPart(UriPartial.Authority) != Context.Request.Url.GetLeftPart(UriPartial.Authority)) throw new ArgumentException("Địa chỉ ảnh bản đồ không hợp lệ.");
             WebClient wc = new WebClient();
-            wc.DownloadFile(imageUrl, Server.MapPath("~/fb-pics-shared/") + fileName);
+            wc.DownloadFile(strURL, Server.MapPath("~/fb-pics-shared/") + fileName);
             ck.Value = folderUrl + fileName;
             ck.Expires = DateTime.Now.AddHours(4);
             ckduongdi.Value = sDuongDi;

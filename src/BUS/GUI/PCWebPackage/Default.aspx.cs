@@ -26,12 +26,11 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
         [Ajax.AjaxMethod]
         public void TakePicture(string strFacebookID, string strURL, string sDuongDi, string sTieuDe)
         {
-            string url = strURL;
             string folder = "fb-pics-shared/";
             string filename = System.IO.Path.GetFileName(strFacebookID + DateTime.Now.ToBinary() + ".png");
-            if (new Uri(Context.Request.Url, url).GetLeftPart(UriPartial.Authority) != Context.Request.Url.GetLeftPart(UriPartial.Authority)) throw new ArgumentException("Địa chỉ ảnh bản đồ không hợp lệ.");
+            if (new Uri(Context.Request.Url, strURL).GetLeftPart(UriPartial.Authority) != Context.Request.Url.GetLeftPart(UriPartial.Authority)) throw new ArgumentException("Địa chỉ ảnh bản đồ không hợp lệ.");
             System.Net.WebClient myWebClient = new System.Net.WebClient();
-            myWebClient.DownloadFile(url, Server.MapPath("~/fb-pics-shared/") + filename);
+            myWebClient.DownloadFile(strURL, Server.MapPath("~/fb-pics-shared/") + filename);
             ck.Value = folder + filename;
             ck.Expires = DateTime.Now.AddHours(4);
             ckduongdi.Value = sDuongDi;
