@@ -286,13 +286,13 @@ namespace BusMapProject.BUS.BusinessLogic
 
         public static string addRoute(BusRouteDTO input)
         {
-            BusRouteDA heroRoute = new BusRouteDA();
+            BusRouteDA routeDA = new BusRouteDA();
             foreach (BusRouteDTO item in busroutelist)
             {
                 if (input.nRoutenumber == item.nRoutenumber)
                     return ("Số trạm xe đã bị trùng");// Trùng số tuyến
             }
-            heroRoute.InsertRoute(input);
+            routeDA.InsertRoute(input);
             busroutelist.Add(input);
             return ("Thêm tuyến xe mới thành công");// Thêm tuyến mới thành công
         }
@@ -428,14 +428,14 @@ namespace BusMapProject.BUS.BusinessLogic
             bst2 = bstinput.LoadBustopByID(temp.targetNode);
             string sreturn = bst1.BusStopCoorX + "," + bst1.BusStopCoorY + tam + ":" + bst2.BusStopCoorX + "," + bst2.BusStopCoorY;
             string[] str = sreturn.Split(':');
-            List<string> fals = new List<string>();
+            List<string> listcoordinate = new List<string>();
             foreach (string item in str)
             {
-                fals.Add(item);
+                listcoordinate.Add(item);
             }
-            for (int i = 0; i < fals.Count; i++)
+            for (int i = 0; i < listcoordinate.Count; i++)
             {
-                string[] tt = fals[i].Split(',');
+                string[] tt = listcoordinate[i].Split(',');
                 lx.Add(tt[0]);
                 ly.Add(tt[1]);
             }

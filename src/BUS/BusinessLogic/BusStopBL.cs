@@ -164,8 +164,8 @@ namespace BusMapProject.BUS.BusinessLogic
             if (ad_Processings.CheckInputValue(bs.BusStopName, 50)) return "Tên trạm dài quá 50 kí tự";
             else
             {
-                BusStopDA _var = new BusStopDA();
-                _var.InsertBusStop(bs);
+                BusStopDA dao = new BusStopDA();
+                dao.InsertBusStop(bs);
                 bslist.Clear();
                 
                 bslist = loadBusStopList();
@@ -196,8 +196,8 @@ namespace BusMapProject.BUS.BusinessLogic
             if (ad_Processings.CheckInputValue(bs.BusStopName, 50)) return "Tên trạm dài quá 50 kí tự";
             else
             {
-                BusStopDA _var = new BusStopDA();
-                _var.UpdateBusStop(bs);
+                BusStopDA dao = new BusStopDA();
+                dao.UpdateBusStop(bs);
                 bslist = loadBusStopList();
                 return "Chỉnh sửa trạm thành công";
             }

@@ -111,27 +111,27 @@ namespace BusMapProject.BUS.BusinessLogic
         }
 
         public static ResultDTO releaseShortest(List<ResultDTO> res) {
-            ResultDTO max = res[0];
+            ResultDTO result = res[0];
             for (int i = 1; i < res.Count; i++) 
             {
-                if (res[i].length < max.length) max = res[i];
+                if (res[i].length < result.length) result = res[i];
 
             }
-            max.print = max.getnumber() + "la duong di ngan nhat voi do dai bang " + max.getLength();
-            if (max.getnumber().Equals("0")) max.ID = 8888;
-            return max;
+            result.print = result.getnumber() + "la duong di ngan nhat voi do dai bang " + result.getLength();
+            if (result.getnumber().Equals("0")) result.ID = 8888;
+            return result;
         }
 
         public static ResultDTO releaseLeast(List<ResultDTO> res) {
-            ResultDTO max = res[0];
+            ResultDTO result = res[0];
             for (int i = 1; i < res.Count; i++) 
             {
-                if (res[i].nodes < max.nodes) max = res[i];
+                if (res[i].nodes < result.nodes) result = res[i];
 
             }
-            max.print = max.getnumber() + "la duong di qua it tram nhat voi " + max.nodes + " tram";
-            if (max.getnumber().Equals("0")) max.ID = 8888;
-            return max;
+            result.print = result.getnumber() + "la duong di qua it tram nhat voi " + result.nodes + " tram";
+            if (result.getnumber().Equals("0")) result.ID = 8888;
+            return result;
         }
         
         public static ResultDTO releaseLeastChange(List<ResultDTO> res) 

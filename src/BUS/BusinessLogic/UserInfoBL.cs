@@ -30,21 +30,21 @@ namespace BusMapProject.BUS.BusinessLogic
             }
         private static void MailThread(Object obj)
         {
-            EmailInfo another = (EmailInfo)obj;
+            EmailInfo emailInfo = (EmailInfo)obj;
             string strMessage;
-            strMessage = "From: "+ another.Name + "\n";
-            strMessage += "Email: "+ another.sendFrom + "\n";
-            strMessage += "Question: "+"\n" + another.Comment+"\n";
-            string toAddress = another.sendTo;
+            strMessage = "From: "+ emailInfo.Name + "\n";
+            strMessage += "Email: "+ emailInfo.sendFrom + "\n";
+            strMessage += "Question: "+"\n" + emailInfo.Comment+"\n";
+            string toAddress = emailInfo.sendTo;
             SmtpClient client = new SmtpClient();
             client.DeliveryMethod = SmtpDeliveryMethod.Network;
-            client.Credentials = new NetworkCredential(another.fromAddress, another.fromPassword);
+            client.Credentials = new NetworkCredential(emailInfo.fromAddress, emailInfo.fromPassword);
             client.Timeout = 20000;
             try
             {
                 client.Send(fromAddress, toAddress, subject, strMessage);
             }
-            catch (Exception ex) { another.Error = ex; }
+            catch (Exception ex) { emailInfo.Error = ex; }
         }
 
         public static void saveUserInfoBL(string strFacebookID)

@@ -16,9 +16,9 @@ namespace BusMapProject.BUS.DataAccess
         {
             cConnectDB objCon = new cConnectDB();
             DataTable dt = new DataTable();
-            SqlConnection strCon = new SqlConnection(objCon.GetConnect());
+            SqlConnection conn = new SqlConnection(objCon.GetConnect());
             SqlCommand objCmd = new SqlCommand("SP_VIEWPOINTINRESULT");
-            objCmd.Connection = strCon;
+            objCmd.Connection = conn;
             objCmd.CommandType = CommandType.StoredProcedure;
             objCmd.Parameters.Add(new SqlParameter("@RE_ID", SqlDbType.Int)).Value = strResultID;
             SqlDataAdapter da = new SqlDataAdapter(objCmd);
@@ -31,7 +31,7 @@ namespace BusMapProject.BUS.DataAccess
                 strMessageLog = ex.Message;
                 return null;
             }
-            strCon.Close();
+            conn.Close();
             return dt;
         }
 
@@ -39,9 +39,9 @@ namespace BusMapProject.BUS.DataAccess
         {
             cConnectDB objCon = new cConnectDB();
             DataTable dt = new DataTable();
-            SqlConnection strCon = new SqlConnection(objCon.GetConnect());
+            SqlConnection conn = new SqlConnection(objCon.GetConnect());
             SqlCommand objCmd = new SqlCommand("SP_INSERTVITUALROUTE");
-            objCmd.Connection = strCon;
+            objCmd.Connection = conn;
             objCmd.CommandType = CommandType.StoredProcedure;
 
             objCmd.Parameters.Add(new SqlParameter("@BS_STARTED_ID", SqlDbType.NVarChar, 10)).Value = BusStopID_Begin;
@@ -54,12 +54,12 @@ namespace BusMapProject.BUS.DataAccess
             try
             {
                 da.Fill(dt);
-                strCon.Close();
+                conn.Close();
                 return "";
             }
             catch (SqlException ex)
             {
-                strCon.Close();
+                conn.Close();
                 return ex.Message;
             }
         }
@@ -68,9 +68,9 @@ namespace BusMapProject.BUS.DataAccess
         {
             cConnectDB objCon = new cConnectDB();
             DataTable dt = new DataTable();
-            SqlConnection strCon = new SqlConnection(objCon.GetConnect());
+            SqlConnection conn = new SqlConnection(objCon.GetConnect());
             SqlCommand objCmd = new SqlCommand("SP_VIEWBUSROUTEDETAILBYID");
-            objCmd.Connection = strCon;
+            objCmd.Connection = conn;
             objCmd.CommandType = CommandType.StoredProcedure;
             objCmd.Parameters.Add(new SqlParameter("@BR_ID", SqlDbType.Int)).Value = strRouteID;
             SqlDataAdapter da = new SqlDataAdapter(objCmd);
@@ -83,16 +83,16 @@ namespace BusMapProject.BUS.DataAccess
                 strMessageLog = ex.Message;
                 return null;
             }
-            strCon.Close();
+            conn.Close();
             return dt;
         }
         public static DataTable ViewAllBusRouteDetailDA(ref string strMessageLog)
         {
             cConnectDB objCon = new cConnectDB();
             DataTable dt = new DataTable();
-            SqlConnection strCon = new SqlConnection(objCon.GetConnect());
+            SqlConnection conn = new SqlConnection(objCon.GetConnect());
             SqlCommand objCmd = new SqlCommand("SP_VIEWLISTOPENBUSROUTE");
-            objCmd.Connection = strCon;
+            objCmd.Connection = conn;
             objCmd.CommandType = CommandType.StoredProcedure;
             SqlDataAdapter da = new SqlDataAdapter(objCmd);
             try
@@ -104,16 +104,16 @@ namespace BusMapProject.BUS.DataAccess
                 strMessageLog = ex.Message;
                 return null;
             }
-            strCon.Close();
+            conn.Close();
             return dt;
         }
         public static DataTable ViewPointInRouteIDDA(ref string strMessageLog, string strRouteID)
         {
             cConnectDB objCon = new cConnectDB();
             DataTable dt = new DataTable();
-            SqlConnection strCon = new SqlConnection(objCon.GetConnect());
+            SqlConnection conn = new SqlConnection(objCon.GetConnect());
             SqlCommand objCmd = new SqlCommand("SP_VIEWPOINTINROUTE");
-            objCmd.Connection = strCon;
+            objCmd.Connection = conn;
             objCmd.CommandType = CommandType.StoredProcedure;
             objCmd.Parameters.Add(new SqlParameter("@BR_ID", SqlDbType.Int)).Value = strRouteID;
             SqlDataAdapter da = new SqlDataAdapter(objCmd);
@@ -126,18 +126,18 @@ namespace BusMapProject.BUS.DataAccess
                 strMessageLog = ex.Message;
                 return null;
             }
-            strCon.Close();
+            conn.Close();
             return dt;
         }
         public static DataTable LoadBusStopByRouteIDDA(ref string strMessageLog, string strBusRouteID)
         {
             cConnectDB objCon = new cConnectDB();
             DataTable dt = new DataTable();
-            SqlConnection strCon = new SqlConnection(objCon.GetConnect());
+            SqlConnection conn = new SqlConnection(objCon.GetConnect());
             SqlCommand objCmd = new SqlCommand("SP_VIEWBUSSTOPONTHEROUTEBYID");
             objCmd.Parameters.Add(new SqlParameter("@BR_ID", SqlDbType.Int)).Value = strBusRouteID;
             objCmd.Parameters.Add(new SqlParameter("@Turn", SqlDbType.Bit)).Value = true;
-            objCmd.Connection = strCon;
+            objCmd.Connection = conn;
             objCmd.CommandType = CommandType.StoredProcedure;
             SqlDataAdapter da = new SqlDataAdapter(objCmd);
             try
@@ -150,7 +150,7 @@ namespace BusMapProject.BUS.DataAccess
                 strMessageLog = ex.Message;
                 return null;
             }
-            strCon.Close();
+            conn.Close();
             return dt;
         }
 
@@ -159,10 +159,10 @@ namespace BusMapProject.BUS.DataAccess
         {
             cConnectDB objCon = new cConnectDB();
             DataTable dt = new DataTable();
-            SqlConnection strCon = new SqlConnection(objCon.GetConnect());
+            SqlConnection conn = new SqlConnection(objCon.GetConnect());
             SqlCommand objCmd = new SqlCommand("SP_VIEWBUSSTOPBEGINENDBYROUTEID");
             objCmd.Parameters.Add(new SqlParameter("@BR_ID", SqlDbType.Int)).Value = strBusRouteID;
-            objCmd.Connection = strCon;
+            objCmd.Connection = conn;
             objCmd.CommandType = CommandType.StoredProcedure;
             SqlDataAdapter da = new SqlDataAdapter(objCmd);
             try
@@ -175,7 +175,7 @@ namespace BusMapProject.BUS.DataAccess
                 strMessageLog = ex.Message;
                 return null;
             }
-            strCon.Close();
+            conn.Close();
             return dt;
         }
         public void InsertDetailRoute(BusRouteDTO br)
@@ -309,12 +309,12 @@ namespace BusMapProject.BUS.DataAccess
             InsertDetailRoute(br);
         }
 
-        public void UpdateBusRouteStatus(int id, bool type)
+        public void UpdateBusRouteStatus(int id, bool status)
         {
             command = new SqlCommand("SP_UPDATEBUSROUTESTATUSbyID", conn);
             command.CommandType = CommandType.StoredProcedure;
             command.Parameters.Add("@BR_ID", SqlDbType.Int).Value = id;
-            command.Parameters.Add("@BR_STATUS", SqlDbType.Bit).Value = type;
+            command.Parameters.Add("@BR_STATUS", SqlDbType.Bit).Value = status;
             conn.Open();
             command.ExecuteNonQuery();
             conn.Close();
@@ -381,10 +381,10 @@ namespace BusMapProject.BUS.DataAccess
             adapter.Fill(dt1);
             for (int i = 0; i < dt1.Rows.Count; i++)
             {
-                foreach (BusRouteDTO hh in Listroute)
+                foreach (BusRouteDTO route in Listroute)
                 {
-                    if (hh.nRouteID == Int32.Parse(dt1.Rows[i][0].ToString()))
-                        hh.addLine(Int32.Parse(dt1.Rows[i][1].ToString()),Int32.Parse(dt1.Rows[i][0].ToString()),Listline);
+                    if (route.nRouteID == Int32.Parse(dt1.Rows[i][0].ToString()))
+                        route.addLine(Int32.Parse(dt1.Rows[i][1].ToString()),Int32.Parse(dt1.Rows[i][0].ToString()),Listline);
                     
                 }
             }
@@ -398,10 +398,10 @@ namespace BusMapProject.BUS.DataAccess
             adapter.Fill(dt2);
             for (int i = 0; i < dt2.Rows.Count; i++)
             {
-                foreach (BusRouteDTO hh in Listroute)
+                foreach (BusRouteDTO route in Listroute)
                 {
-                    if (hh.nRouteID == Int32.Parse(dt2.Rows[i][0].ToString()))
-                        hh.addLine2(Int32.Parse(dt2.Rows[i][1].ToString()), Int32.Parse(dt2.Rows[i][0].ToString()), Listline);
+                    if (route.nRouteID == Int32.Parse(dt2.Rows[i][0].ToString()))
+                        route.addLine2(Int32.Parse(dt2.Rows[i][1].ToString()), Int32.Parse(dt2.Rows[i][0].ToString()), Listline);
 
                 }
             }
@@ -523,9 +523,9 @@ namespace BusMapProject.BUS.DataAccess
             String strBusStop1 = BusRouteBL.loadLineContent(id,1);
             String strBusStop2 = BusRouteBL.loadLineContent(id,2);
             
-            BusStopDA DataAccess = new BusStopDA();
-            BusStopDTO busStop1 = DataAccess.LoadBustopByID(strBusStop1);
-            BusStopDTO busStop2 = DataAccess.LoadBustopByID(strBusStop2);
+            BusStopDA bstinput = new BusStopDA();
+            BusStopDTO busStop1 = bstinput.LoadBustopByID(strBusStop1);
+            BusStopDTO busStop2 = bstinput.LoadBustopByID(strBusStop2);
 
             List<cSinglePoint> way = new List<cSinglePoint>();
             for (int i = 1; i < dt2.Rows.Count - 1; i++)

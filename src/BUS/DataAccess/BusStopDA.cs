@@ -88,13 +88,13 @@ namespace BusMapProject.BUS.DataAccess
             conn.Close();
             return dt;
         }
-        public static DataTable ViewBusStopDetailByNameDA(ref string strMessageLog, string strBusStopID)
+        public static DataTable ViewBusStopDetailByNameDA(ref string strMessageLog, string strBusStopName)
         {
             cConnectDB cCon = new cConnectDB();
             DataTable dt = new DataTable();
             SqlConnection conn = new SqlConnection(cCon.GetConnect());
             SqlCommand command = new SqlCommand("SP_VIEWBUSSTOPDETAILBYNAME");
-            command.Parameters.Add(new SqlParameter("@BS_NAME", SqlDbType.NVarChar, 100)).Value = strBusStopID;
+            command.Parameters.Add(new SqlParameter("@BS_NAME", SqlDbType.NVarChar, 100)).Value = strBusStopName;
             command.Connection = conn;
             command.CommandType = CommandType.StoredProcedure;
             SqlDataAdapter adapter = new SqlDataAdapter(command);

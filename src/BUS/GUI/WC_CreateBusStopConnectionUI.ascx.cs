@@ -48,33 +48,33 @@ namespace BusMapProject.BUS.GUI
         {
             if ((coord.Length == 0) || (leng.Length == 0)) return "Chưa chọn điểm kết nối";
 
-            string[] coor = coord.Split(':');
+            string[] coordinatestring = coord.Split(':');
 
-            List<string> o1 = new List<string>();
+            List<string> listcoordinate = new List<string>();
 
-            foreach (string s1 in coor)
+            foreach (string strone in coordinatestring)
             {
-                o1.Add(s1);
+                listcoordinate.Add(strone);
             }
 
-            List<string> cX = new List<string>();
-            List<string> cY = new List<string>();
-            for (int i = 1; i < o1.Count; i++)
+            List<string> coordinatex = new List<string>();
+            List<string> coordinatey = new List<string>();
+            for (int i = 1; i < listcoordinate.Count; i++)
             {
-                string[] j1 = o1[i].Split(',');
-                cX.Add(j1[0]);
-                cY.Add(j1[1]);
+                string[] oneconvert = listcoordinate[i].Split(',');
+                coordinatex.Add(oneconvert[0]);
+                coordinatey.Add(oneconvert[1]);
             }
 
-            cPoint pt = new cPoint();
-            int s = 0;
-            foreach (string t in cX)
+            cPoint cpointnew = new cPoint();
+            int j = 0;
+            foreach (string strone in coordinatex)
             {
-                pt.addPoint(float.Parse(cX[s]), float.Parse(cY[s]));
-                s++;
+                cpointnew.addPoint(float.Parse(coordinatex[j]), float.Parse(coordinatey[j]));
+                j++;
             }
 
-            BUSLineDTO newline = new BUSLineDTO(bs1, bs2, double.Parse(leng), pt);
+            BUSLineDTO newline = new BUSLineDTO(bs1, bs2, double.Parse(leng), cpointnew);
             return BusRouteBL.addLine(newline);
         }
 

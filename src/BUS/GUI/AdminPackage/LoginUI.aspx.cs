@@ -17,14 +17,14 @@ namespace BusMapProject.BUS.GUI.AdminPackage
 
         protected void Button1_Click(object sender, EventArgs e)
         {
-            LoginDTO sff = new LoginDTO();
-            sff.Username = txtUS.Value.Trim();
-            sff.Password = txtPass.Value.Trim();
-            sff.PCIP = pcip;
+            LoginDTO loginDTO = new LoginDTO();
+            loginDTO.Username = txtUS.Value.Trim();
+            loginDTO.Password = txtPass.Value.Trim();
+            loginDTO.PCIP = pcip;
             string sMessage = "";
-            if (LoginBL.CheckAccountBL(ref sMessage, sff))
+            if (LoginBL.CheckAccountBL(ref sMessage, loginDTO))
             {
-                Session["US"] = sff.Username;
+                Session["US"] = loginDTO.Username;
                 Response.Redirect("DefaultA.aspx?searchtype=stop");
             }
             else
