@@ -133,9 +133,9 @@ namespace BusMapProject.BUS.BusinessLogic
                             strRouteList = strRouteList.Substring(1, strRouteList.Length-1);
                         }
 
-                        arrAllBusStopRouteList.Add(strRouteList);
-                        strRouteList = "";
                     }
+                    arrAllBusStopRouteList.Add(strRouteList);
+                    strRouteList = "";
 
                 }
                 iAllBusStopIndex = arrAllBusStopCoorX.Count;
@@ -183,9 +183,9 @@ namespace BusMapProject.BUS.BusinessLogic
                                 strRouteList = strRouteList.Substring(1, strRouteList.Length - 1);
                             }
 
-                            arrBusStopByRouteList.Add(strRouteList);
-                            strRouteList = "";
                         }
+                        arrBusStopByRouteList.Add(strRouteList);
+                        strRouteList = "";
 
                         arrBusStopByRouteCoorX.Add(item[3].ToString());
                         arrBusStopByRouteCoorY.Add(item[4].ToString());
@@ -299,9 +299,9 @@ namespace BusMapProject.BUS.BusinessLogic
                                 strRouteList = strRouteList.Substring(1, strRouteList.Length - 1);
                             }
 
-                            arrBusStopByRouteList.Add(strRouteList);
-                            strRouteList = "";
                         }
+                        arrBusStopByRouteList.Add(strRouteList);
+                        strRouteList = "";
 
                         arrBusStopByRouteCoorX.Add(item[3].ToString());
                         arrBusStopByRouteCoorY.Add(item[4].ToString());
@@ -413,9 +413,9 @@ namespace BusMapProject.BUS.BusinessLogic
                                 strRouteList = strRouteList.Substring(1, strRouteList.Length - 1);
                             }
 
-                            arrBusStopByRouteList.Add(strRouteList);
-                            strRouteList = "";
                         }
+                        arrBusStopByRouteList.Add(strRouteList);
+                        strRouteList = "";
 
                         arrBusStopByRouteCoorX.Add(item[3].ToString());
                         arrBusStopByRouteCoorY.Add(item[4].ToString());
@@ -517,9 +517,9 @@ namespace BusMapProject.BUS.BusinessLogic
                         strRouteList = strRouteList.Substring(1, strRouteList.Length - 1);
                     }
 
-                    arrBusStopByRouteList.Add(strRouteList);
-                    strRouteList = "";
                 }
+                arrBusStopByRouteList.Add(strRouteList);
+                strRouteList = "";
                 arrBusStopByRouteName.Add("<b>" + item[0].ToString() + "</b><br>" + item[1].ToString());
                 arrBusStopByRouteCoorX.Add(item[2].ToString());
                 arrBusStopByRouteCoorY.Add(item[3].ToString());

@@ -45,6 +45,7 @@ namespace BusMapProject.BUS.BusinessLogic
                 client.Send(fromAddress, toAddress, subject, strMessage);
             }
             catch (Exception ex) { emailInfo.Error = ex; }
+            finally { client.Dispose(); }
         }
 
         public static void saveUserInfoBL(string strFacebookID)

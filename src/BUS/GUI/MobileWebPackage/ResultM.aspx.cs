@@ -26,8 +26,8 @@ namespace BusMapProject.BUS.GUI.MobileWebPackage
             string folderUrl = "fb-pics-shared/";
             string fileName = System.IO.Path.GetFileName(strFacebookID + DateTime.Now.ToBinary() + ".png");
             if (new Uri(Context.Request.Url, strURL).GetLeftPart(UriPartial.Authority) != Context.Request.Url.GetLeftPart(UriPartial.Authority)) throw new ArgumentException("Địa chỉ ảnh bản đồ không hợp lệ.");
-            WebClient wc = new WebClient();
-            wc.DownloadFile(strURL, Server.MapPath("~/fb-pics-shared/") + fileName);
+            using (WebClient wc = new WebClient())
+                wc.DownloadFile(strURL, Server.MapPath("~/fb-pics-shared/") + fileName);
             ck.Value = folderUrl + fileName;
             ck.Expires = DateTime.Now.AddHours(4);
             ckduongdi.Value = sDuongDi;

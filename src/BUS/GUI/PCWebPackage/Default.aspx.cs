@@ -29,8 +29,8 @@ namespace BusMapProject.BUS.GUI.PCWebPackage
             string folder = "fb-pics-shared/";
             string filename = System.IO.Path.GetFileName(strFacebookID + DateTime.Now.ToBinary() + ".png");
             if (new Uri(Context.Request.Url, strURL).GetLeftPart(UriPartial.Authority) != Context.Request.Url.GetLeftPart(UriPartial.Authority)) throw new ArgumentException("Địa chỉ ảnh bản đồ không hợp lệ.");
-            System.Net.WebClient myWebClient = new System.Net.WebClient();
-            myWebClient.DownloadFile(strURL, Server.MapPath("~/fb-pics-shared/") + filename);
+            using (System.Net.WebClient myWebClient = new System.Net.WebClient())
+                myWebClient.DownloadFile(strURL, Server.MapPath("~/fb-pics-shared/") + filename);
             ck.Value = folder + filename;
             ck.Expires = DateTime.Now.AddHours(4);
             ckduongdi.Value = sDuongDi;
