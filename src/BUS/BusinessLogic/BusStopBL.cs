@@ -166,7 +166,6 @@ namespace BusMapProject.BUS.BusinessLogic
             {
                 BusStopDA dao = new BusStopDA();
                 dao.InsertBusStop(bs);
-                bslist.Clear();
                 
                 bslist = loadBusStopList();
               
@@ -178,7 +177,7 @@ namespace BusMapProject.BUS.BusinessLogic
         {
             BusStopDA dao = new BusStopDA();
             BusStopDTO chdetail = dao.loadBSbyID(id);
-            if (chdetail.BusStopStatus!=status)
+            if (chdetail != null && chdetail.BusStopStatus!=status)
             {
                 chdetail.BusStopStatus = status;
                 dao.UpdateBusStopStatus(chdetail, status);

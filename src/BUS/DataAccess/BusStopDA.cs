@@ -225,8 +225,8 @@ namespace BusMapProject.BUS.DataAccess
             else
                 command.Parameters.Add("@BS_STATUS", SqlDbType.TinyInt).Value = bs.BusStopStatus;
             conn.Open();
-            command.ExecuteNonQuery();
-            conn.Close();
+            try { command.ExecuteNonQuery(); }
+            finally { conn.Close(); }
         }
 
         public void UpdateBusStopStatus(BusStopDTO bs, int status)
@@ -317,14 +317,14 @@ namespace BusMapProject.BUS.DataAccess
             {
                 conn.Open();
                 adapter.Fill(dt);
+                if (dt.Rows.Count == 0) return null;
                 BusStopDTO bs = new BusStopDTO(dt.Rows[0][0].ToString(), dt.Rows[0][1].ToString(), float.Parse(dt.Rows[0][2].ToString()), float.Parse(dt.Rows[0][3].ToString()), int.Parse(dt.Rows[0][4].ToString()));
                 conn.Close();
                 return bs;
             }
-            catch
+            finally
             {
                 conn.Close();
-                return null;
             }
         }
 
@@ -397,8 +397,8 @@ namespace BusMapProject.BUS.DataAccess
                 {
                     if (listLine.Count == 1)
                     {
-                        arrBSID.Add(bsline.targetNode.ToString());
                         arrBSID.Add(bsline.sourceNode.ToString());
+                        arrBSID.Add(bsline.targetNode.ToString());
 
                         break;
                     }
@@ -419,8 +419,8 @@ namespace BusMapProject.BUS.DataAccess
                 {
                     if (listLine_t2.Count == 1)
                     {
-                        arrBSID.Add(bsline.targetNode.ToString());
                         arrBSID.Add(bsline.sourceNode.ToString());
+                        arrBSID.Add(bsline.targetNode.ToString());
 
                         break;
                     }
@@ -460,6 +460,7 @@ namespace BusMapProject.BUS.DataAccess
             adapter = new SqlDataAdapter(command);
             adapter.Fill(dt);
             conn.Close();
+            if (dt.Rows.Count == 0) return null;
             BusStopDTO bs = new BusStopDTO();
             bs.BusStopID = dt.Rows[0][0].ToString();
             bs.BusStopName = dt.Rows[0][1].ToString();

@@ -127,8 +127,8 @@ namespace BusMapProject.BUS.DataAccess
             DataTable dt = new DataTable();
             adapter = new SqlDataAdapter(command);
             conn.Open();
-            adapter.Fill(dt);
-            conn.Close();
+            try { adapter.Fill(dt); }
+            finally { conn.Close(); }
             return dt;
         }
 

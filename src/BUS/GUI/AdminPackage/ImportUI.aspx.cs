@@ -33,7 +33,10 @@ namespace BusMapProject.BUS.GUI.AdminPackage
         if (ck.Value != null)
         {
             if(ck.Value.ToString() != "")
+            {
                 ExportToGrid(ck.Value);
+                ck.Value = null;
+            }
             else
             {
                 bImportSuccessful = false;

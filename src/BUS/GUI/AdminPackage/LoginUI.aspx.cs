@@ -8,7 +8,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
 {
     public partial class LoginUI : System.Web.UI.Page
     {
-        string pcip = "192.168.1.1";
+        string pcip { get { return Request.UserHostAddress; } }
 
         protected void Page_Load(object sender, EventArgs e)
         {

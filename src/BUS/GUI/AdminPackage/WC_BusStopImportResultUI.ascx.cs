@@ -29,7 +29,7 @@ namespace BusMapProject.BUS.GUI.AdminPackage
                 if (WC_BusStopCreateUI.ck.Value.ToString() != "")
                 {
                     ExportToGrid(WC_BusStopCreateUI.ck.Value);
-                    
+                    WC_BusStopCreateUI.ck.Value = null;
                 }
                 else
                 {
