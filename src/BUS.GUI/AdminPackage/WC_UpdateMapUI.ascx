@@ -2,6 +2,7 @@
 <h3>Cập nhật bản đồ</h3>
 <p>Tạo đường đi bộ giữa các trạm gần nhau, rồi tính lại mọi đường đi.</p>
 <p><input type="button" id="btnUpdateMap" value="Cập nhật" onclick="updateMap()" /></p>
+<p><asp:Label ID="lb1" runat="server" /></p>
 <div id="updatemapresult"></div>
 <script type="text/javascript">
     // walking distance (metres, great circle) and time (seconds, at 5 km/h) between two stops

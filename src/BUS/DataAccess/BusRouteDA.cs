@@ -232,8 +232,8 @@ namespace BusMapProject.BUS.DataAccess
             command.Parameters.Add("@DELAY_TIME", SqlDbType.NVarChar).Value = br.strDelaytime;
             command.Parameters.Add("@NOTE", SqlDbType.NVarChar).Value = br.strNote;
             conn.Open();
-            command.ExecuteNonQuery();
-            conn.Close();
+            try { command.ExecuteNonQuery(); }
+            finally { conn.Close(); }
             UpdateDetailRoute(br);
         }
         public void UpdateDetailRoute(BusRouteDTO br)

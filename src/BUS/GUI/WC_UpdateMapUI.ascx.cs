@@ -9,6 +9,7 @@ namespace BusMapProject.BUS.GUI
 
     public class WC_UpdateMapUI : System.Web.UI.UserControl
     {
+        protected Label lb1;
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -19,6 +20,7 @@ namespace BusMapProject.BUS.GUI
 
             if (output != "")
             {          
+                lb1.Text = "Lỗi: " + output;
             }
             else
             {
