@@ -319,7 +319,6 @@ namespace BusMapProject.BUS.DataAccess
                 adapter.Fill(dt);
                 if (dt.Rows.Count == 0) return null;
                 BusStopDTO bs = new BusStopDTO(dt.Rows[0][0].ToString(), dt.Rows[0][1].ToString(), float.Parse(dt.Rows[0][2].ToString()), float.Parse(dt.Rows[0][3].ToString()), int.Parse(dt.Rows[0][4].ToString()));
-                conn.Close();
                 return bs;
             }
             finally
